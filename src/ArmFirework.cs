@@ -1,0 +1,16 @@
+using UnityEngine;
+
+    public class ArmFirework : MonoBehaviour
+    {
+        public ArmFirework()
+        {
+        }
+
+    /// <summary>
+    /// Called by an animation event; hides the parent object.
+    /// </summary>
+    private void Envet()
+    {
+        transform.parent.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+    public class BossEnd : MonoBehaviour
+    {
+        public BossEnd()
+        {
+        }
+    /// <summary>
+    /// Hides this panel before showing the HappyEnding screen.
+    /// </summary>
+    public void onclick()
+    {
+        gameObject.SetActive(false);
+        HappyEnding hp = Singleton<UIManager>.Instance.GetUI<HappyEnding>();
+        hp.Appear();
+    }
+}

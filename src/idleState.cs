@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// FSM state that does nothing.
+/// </summary>
+public class idleState : FSMState
+{
+    public idleState()
+    {
+    }
+
+    public override void Reason(GameObject player, GameObject npc)
+    {
+        
+    }
+
+    public override void Act(GameObject player, GameObject npc)
+    {
+        
+    }
+}
