@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class Builder : MonoBehaviour
 {
+    // Statu 0 is a free emitter.
+    public enum State
+    {
+        Free = 0,
+    }
     public int Statu;
     public int Quadrant;
     public int Index;

@@ -1,4 +1,3 @@
-using Logic.Libs;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Logic.Libs;
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,0 +1,6 @@
+/// <summary>
+/// Overlay shown during the attack phase.
+/// </summary>
+public class AttackPanel : UIBase
+{
+}
