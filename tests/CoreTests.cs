@@ -88,8 +88,8 @@ public class CoreTests : Game
     [Fact]
     public void PanelsAreFoundUnderTheCanvasInactiveOnesIncluded()
     {
-        GameObject canvas = Child(null, "Canvas");
-        GameObject pause = Child(canvas, "PausePanel", typeof(PausePanel));
+        GameObject canvas = Scenes.Add(null, "Canvas");
+        GameObject pause = Scenes.Add(canvas, "PausePanel", typeof(PausePanel));
         pause.SetActive(false);
         Assert.Same(pause.GetComponent<PausePanel>(), Singleton<UIManager>.Instance.GetUI<PausePanel>());
         Assert.Null(Singleton<UIManager>.Instance.GetUI<OverPanel>());
@@ -105,10 +105,10 @@ public class CoreTests : Game
     public void ThePoolReusesARecycledBallAndPlacesItBeforeOnEnable()
     {
         GameManager.Instance().OnGameStart();
-        Child(null, "ReeVoo");
+        Scenes.Add(null, "ReeVoo");
         GameObject prefab = Engine.NewPrefab("FatBall");
         prefab.AddComponent<FatBall>();
-        Child(prefab, "sprite", typeof(SpriteRenderer));
+        Scenes.Add(prefab, "sprite", typeof(SpriteRenderer));
 
         FatBall first = prefab.GetComponent<FatBall>().Spawn(new Vector3(1, 2, 0));
         Engine.Frame();

@@ -35,13 +35,14 @@ public abstract class Game : IDisposable
         return JsonUtility.FromJson<GameSettings>(File.ReadAllText(path));
     }
 
-    /// <summary>A child GameObject under parent, with the given components.</summary>
-    protected static GameObject Child(GameObject parent, string name, params Type[] components)
+    /// <summary>Plays the start as the host does: Loading, then StartScene with its start menu.</summary>
+    protected static StartPanel Launch()
     {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        foreach (Type t in components) typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
-        return go;
+        Engine.RegisterScene("Loading", Scenes.Loading);
+        Engine.RegisterScene("StartScene", Scenes.StartScene);
+        Engine.LoadScene("Loading");
+        Engine.Run(0.1f);
+        return Singleton<UIManager>.Instance.GetUI<StartPanel>();
     }
 
     public void Dispose()
