@@ -128,7 +128,7 @@ namespace UnityEngine
             try { scenes[name](); }
             finally { building = false; }
             foreach (GameObject go in roots.Except(before).ToArray())
-                foreach (GameObject g in go.Tree(false).ToArray())
+                foreach (GameObject g in go.Tree(false).Where(g => g.activeInHierarchy).ToArray())
                     foreach (Component c in g.components.ToArray()) Wake(c);
         }
 

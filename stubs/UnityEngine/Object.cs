@@ -152,14 +152,17 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
 
-        // This object then its descendants, depth first in child order.
+        // This object then its descendants, depth first in child order; without includeInactive,
+        // descendants switched off (and what lies below them) are left out.
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
             yield return this;
             foreach (Transform child in transform.children.ToArray())
+            {
+                if (!includeInactive && !child.gameObject.activeSelf) continue;
                 foreach (GameObject g in child.gameObject.Tree(includeInactive))
                     yield return g;
+            }
         }
     }
 
