@@ -1,0 +1,55 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>A classic game in the Main scene, started as the mode choice starts it.</summary>
+public abstract class ClassicGame : Game
+{
+    protected MainScene Scene;
+    protected GameManager Gm;
+
+    protected void StartGame(bool firstGame = false)
+    {
+        GameSettings.Instance.PrimaryFlag = firstGame;
+        Engine.RegisterScene("Main", MainScene.Build);
+        Engine.RegisterScene("StartScene", Scenes.StartScene);
+        SceneManager.LoadScene("Main");
+        GameManager.Instance().OnGameStart();
+        Engine.Frame();
+        Engine.Frame();
+        Scene = MainScene.Current;
+        Gm = GameManager.Instance();
+    }
+
+    /// <summary>What the engine sends while two colliders meet: enter, then stay, to both.</summary>
+    protected static void Touch(GameObject ball, GameObject other)
+    {
+        foreach (string message in new[] { "OnTriggerEnter2D", "OnTriggerStay2D" })
+        {
+            if (ball.activeInHierarchy && other.activeInHierarchy) ball.SendMessage(message, other.GetComponent<Collider2D>());
+            if (ball.activeInHierarchy && other.activeInHierarchy) other.SendMessage(message, ball.GetComponent<Collider2D>());
+        }
+    }
+
+    /// <summary>Spawns a ball from emitter (quadrant, index) of the Main scene's builders.</summary>
+    protected GameObject Spawn(int ball, int quadrant = 0, int index = 3)
+    {
+        Scene.Builders.BuilderList1[0].GetComponent<Builder>();
+        Builder b = (quadrant == 0 ? Scene.Builders.BuilderList1 : quadrant == 1 ? Scene.Builders.BuilderList2
+            : quadrant == 2 ? Scene.Builders.BuilderList3 : Scene.Builders.BuilderList4)[index].GetComponent<Builder>();
+        b.CreateBall(ball);
+        return Gm.BallList[Gm.BallList.Count - 1];
+    }
+
+    protected static void RunUntil(Func<bool> done, float limit = 60f)
+    {
+        for (float t = 0; t < limit && !done(); t += 0.02f) Engine.Frame();
+        Assert.True(done());
+    }
+
+    protected static float Angle(Transform t)
+    {
+        return (float)(2 * Math.Atan2(t.rotation.z, t.rotation.w) * 180 / Math.PI);
+    }
+}
