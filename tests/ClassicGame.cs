@@ -42,9 +42,22 @@ public abstract class ClassicGame : Game
         return Gm.BallList[Gm.BallList.Count - 1];
     }
 
-    protected static void RunUntil(Func<bool> done, float limit = 60f)
+    /// <summary>Plays for a while; balls that reach the ring burst there, as the ring's colliders would make them.</summary>
+    protected void Play(float seconds)
     {
-        for (float t = 0; t < limit && !done(); t += 0.02f) Engine.Frame();
+        for (int i = 0; i < Mathf.RoundToInt(seconds / 0.02f); i++)
+        {
+            Engine.Frame();
+            foreach (GameObject ball in Gm.BallList.ToArray())
+            {
+                if (ball != null && ball.activeInHierarchy && ball.transform.position.magnitude < 1.5f) ball.GetComponent<Ball>().Bomb(0.5f);
+            }
+        }
+    }
+
+    protected void RunUntil(Func<bool> done, float limit = 60f)
+    {
+        for (float t = 0; t < limit && !done(); t += 0.02f) Play(0.02f);
         Assert.True(done());
     }
 

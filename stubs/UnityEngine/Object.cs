@@ -154,15 +154,18 @@ namespace UnityEngine
 
         // This object then its descendants, depth first in child order; without includeInactive,
         // descendants switched off (and what lies below them) are left out.
-        internal IEnumerable<GameObject> Tree(bool includeInactive)
+        internal List<GameObject> Tree(bool includeInactive)
         {
-            yield return this;
-            foreach (Transform child in transform.children.ToArray())
-            {
-                if (!includeInactive && !child.gameObject.activeSelf) continue;
-                foreach (GameObject g in child.gameObject.Tree(includeInactive))
-                    yield return g;
-            }
+            List<GameObject> all = new List<GameObject>();
+            AddTree(all, includeInactive);
+            return all;
+        }
+
+        private void AddTree(List<GameObject> all, bool includeInactive)
+        {
+            all.Add(this);
+            foreach (Transform child in transform.children)
+                if (includeInactive || child.gameObject.activeSelf) child.gameObject.AddTree(all, includeInactive);
         }
     }
 
