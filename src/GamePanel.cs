@@ -78,6 +78,7 @@ public class GamePanel : UIBase
         //Boss模式的设置@"
         BossTimer = new Timer(30f);
         BossTimer.OnEnd += OnSetBossModel;
+        BossTimer.Start();
         //道具界面显示"
         if (GameSettings.Instance.Data.Item0)
             LaserCount = 3;

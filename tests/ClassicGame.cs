@@ -27,8 +27,9 @@ public abstract class ClassicGame : Game
     {
         foreach (string message in new[] { "OnTriggerEnter2D", "OnTriggerStay2D" })
         {
-            if (ball.activeInHierarchy && other.activeInHierarchy) ball.SendMessage(message, other.GetComponent<Collider2D>());
-            if (ball.activeInHierarchy && other.activeInHierarchy) other.SendMessage(message, ball.GetComponent<Collider2D>());
+            if (!ball.activeInHierarchy || !other.activeInHierarchy) return;
+            ball.SendMessage(message, other.GetComponent<Collider2D>());
+            other.SendMessage(message, ball.GetComponent<Collider2D>());
         }
     }
 

@@ -216,7 +216,7 @@ public class MainScene
             for (int i = 0; i < 7; i++)
             {
                 float angle = (q * 90 + i * 12 + 9) * (float)System.Math.PI / 180;
-                Builder b = Emitter(list, "Builder" + q + i, new Vector3(5 * Mathf.Cos(angle), 5 * Mathf.Sin(angle), 0), balls);
+                Builder b = Emitter(list, "Builder" + q + i, new Vector3(3.2f * Mathf.Cos(angle), 3.2f * Mathf.Sin(angle), 0), balls);
                 b.Quadrant = q;
                 b.Index = i;
                 b.RotationBall = rotation;
