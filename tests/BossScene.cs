@@ -205,10 +205,10 @@ public class BossScene
     private static GameObject BossPrefab()
     {
         Boss boss = Prefab<Boss>("Boss", "Untagged", typeof(Animator));
-        boss.wind = Normal("Wind");
-        boss.wind.tag = "wind";
-        boss.wind0 = Normal("Wind0");
-        boss.wind0.tag = "wind1";
+        boss.wind = Prefab<BossModeBall>("Wind", "wind", typeof(Collider2D), typeof(Animator));
+        boss.wind0 = Prefab<BossModeBall>("Wind0", "wind1", typeof(Collider2D), typeof(Animator));
+        boss.wind.speed = boss.wind0.speed = 0.02f;
+        boss.wind.ChildBall = boss.wind0.ChildBall = new GameObject[0];
         boss.Bounc = Prefab<BouncinessBall>("Bounce", "bounc", typeof(Rigidbody2D), typeof(Animator), typeof(Collider2D));
         boss.Bounc.effects = Prefabs.Make("BounceBurst", "Untagged");
         boss.Bullet = Prefab<BossBullet>("BossBullet", "blackball", typeof(Rigidbody2D), typeof(Collider2D));

@@ -84,4 +84,137 @@ public class BossTests : Game
         Assert.True(Singleton<UIManager>.Instance.GetUI<StartPanel>().IsAppear);
         Assert.Equal(GameManager.GameState.GameIdle, GameManager.Instance().GameStatu);
     }
+
+    private static int Count(string name)
+    {
+        return Object.FindObjectsOfType<BossModeBall>().Count(b => b.name == name + "(Clone)");
+    }
+
+    private static GameObject Boss()
+    {
+        return GameObject.Find("Boss(Clone)");
+    }
+
+    [Fact]
+    public void StagesSendWavesThenTheBossAttacksTheShield()
+    {
+        Play(0);
+        Engine.Run(2.1f);
+        Assert.Equal(1, Count("Ball0"));
+        Engine.Run(12.8f);
+        Assert.Equal(0, Count("Ball1"));
+        Engine.Run(4f);
+        Assert.True(Count("Ball1") > 0);
+        // Four substages later the stage is cleared and the next one begins.
+        Engine.Run(79f);
+        Assert.Equal(1, Scene.Manager.BossLevel);
+        Assert.True(Scene.Manager.BG[1].activeSelf && !Scene.Manager.BG[0].activeSelf);
+        Engine.Run(18f);
+        Animator boss = Boss().GetComponent<Animator>();
+        Assert.True(boss.GetBool("wind") || boss.GetBool("wind0"));
+
+        // The boss's animation events: winds turn the shield.
+        Boss().SendMessage("CreatWind");
+        BossModeBall wind = Object.FindObjectsOfType<BossModeBall>().First(b => b.tag == "wind" || b.tag == "wind1");
+        Assert.Equal(new Vector3(5.5f, 2.5f, 0), wind.transform.position);
+        Boss().SendMessage("CreatWind0");
+        BossModeBall left = Object.FindObjectsOfType<BossModeBall>().First(b => b.transform.position.x < 0 && (b.tag == "wind" || b.tag == "wind1"));
+        left.tag = "wind";
+        Scene.Defences[0].SendMessage("OnTriggerEnter2D", left.GetComponent<Collider2D>());
+        Assert.Equal(0f, left.speed);
+        Assert.Equal(Ban.Statu.left, Scene.Ban.Banstatu);
+        Vector3 from = Scene.Ban.transform.position;
+        Engine.Frame();
+        Assert.NotEqual(from, Scene.Ban.transform.position);
+        Engine.Run(0.8f);
+        Assert.True(left == null);
+        wind.tag = "wind1";
+        Scene.Defences[1].SendMessage("OnTriggerEnter2D", wind.GetComponent<Collider2D>());
+        Assert.False(Scene.Ban.Controller.GetComponent<CanvasGroup>().blocksRaycasts);
+        Engine.Run(4.6f);
+        Assert.True(Scene.Ban.Controller.GetComponent<CanvasGroup>().blocksRaycasts);
+
+        // Bullets with forces, lasers stopped by the shield, and the bounce ball.
+        Boss().SendMessage("BulletLeft");
+        Engine.Run(2.1f);
+        Rigidbody2D[] bullets = Object.FindObjectsOfType<BossBullet>().Select(b => b.GetComponent<Rigidbody2D>()).ToArray();
+        Assert.Equal(2, bullets.Length);
+        Assert.Contains(bullets, b => b.totalForce == new Vector2(500, 100));
+        Assert.Contains(bullets, b => b.totalForce == new Vector2(500, 200));
+        Boss().SendMessage("LaserRight");
+        BossLaser laser = Object.FindObjectOfType<BossLaser>();
+        Engine.Run(0.1f);
+        Assert.True(laser.transform.position.x < 5.23f);
+        laser.SendMessage("OnTriggerEnter2D", Scene.Defences[0].GetComponent<Collider2D>());
+        Vector3 stopped = laser.transform.position;
+        Engine.Frame();
+        Assert.Equal(stopped, laser.transform.position);
+        Assert.True(laser.effect.activeSelf);
+        Engine.Run(0.8f);
+        Assert.True(laser == null);
+        Boss().SendMessage("CreatBounc");
+        BouncinessBall bounce = Object.FindObjectOfType<BouncinessBall>();
+        Engine.Frame();
+        Assert.True(bounce.GetComponent<Rigidbody2D>().totalForce.x < 0);
+        BossModeBall ball = Object.FindObjectsOfType<NormalBall>().First(b => b.tag == "blackball");
+        bounce.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
+        Assert.False(ball.gameObject.activeSelf);
+
+        // Pause from the boss panel.
+        BossPanel panel = Scene.Choose.Panel.GetComponent<BossPanel>();
+        panel.onPause();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(panel.transform.GetChild(2).GetChild(1).gameObject.activeSelf);
+        panel.onContinue();
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheFinalStageArmsBodyAndGunAttack()
+    {
+        Play(4);
+        Assert.True(Scene.Final.activeSelf);
+        Assert.True(GameObject.Find("ReeVoo").transform.GetChild(6).gameObject.activeSelf);
+        BossArm arm = Scene.Arms[0];
+        Engine.Run(3.1f);
+        Assert.True(arm.Area.activeSelf);
+        // The arm's area reaches a target, the IK animation's event sends the hand, the shield sends it back.
+        Scene.Targets[1].SendMessage("OnTriggerEnter2D", arm.Area.GetComponent<Collider2D>());
+        Assert.Equal(BossArm.ArmState.attack, arm.Statu);
+        arm.IK.GetComponentInChildren<ArmIK>().Event();
+        Vector3 start = arm.IK.transform.position;
+        Engine.Run(0.5f);
+        Assert.True(Vector3.Distance(arm.IK.transform.position, Scene.Targets[1].transform.position) < Vector3.Distance(start, Scene.Targets[1].transform.position));
+        Scene.Defences[0].SendMessage("OnTriggerEnter2D", arm.Hand.GetComponent<Collider2D>());
+        Assert.True(arm.Hand.transform.GetChild(7).gameObject.activeSelf);
+        RunUntil(() => arm.Statu == BossArm.ArmState.idle && !arm.isBack);
+        Assert.Equal(start, arm.IK.transform.position);
+
+        // The gun fires on its timer and its animation event spawns the bullet.
+        RunUntil(() => Scene.Gun.GetComponent<Animator>().GetBool("1"));
+        Assert.Equal(1, Scene.Body.Counter);
+        Scene.Gun.SendMessage("Bullet");
+        Assert.Equal(0, Scene.Body.Counter);
+        GunBullet shot = Object.FindObjectOfType<GunBullet>();
+        Assert.Equal(Vector3.zero, shot.towards);
+
+        // The body moves to a side on its timer, once no gun is firing.
+        RunUntil(() =>
+        {
+            if (Scene.Body.Counter > 0) Scene.Gun.SendMessage("Bullet");
+            return Scene.Body.GetComponent<Animator>().GetBool("1");
+        });
+        Scene.Body.onChange();
+        Assert.False(Scene.Body.ishorizontal);
+        Assert.Equal(3.92f, Mathf.Abs(Scene.Body.transform.position.x), 3);
+
+        // The deceptive target picks arms to feint with.
+        RunUntil(() => Scene.Arms.Any(a => a.Statu == BossArm.ArmState.deceptive), 12f);
+    }
+
+    private void RunUntil(System.Func<bool> done, float limit = 20f)
+    {
+        for (float t = 0; t < limit && !done(); t += 0.02f) Engine.Frame();
+        Assert.True(done());
+    }
 }
