@@ -109,6 +109,10 @@ public class BossTests : Game
         Engine.Run(79f);
         Assert.Equal(1, Scene.Manager.BossLevel);
         Assert.True(Scene.Manager.BG[1].activeSelf && !Scene.Manager.BG[0].activeSelf);
+        // The stage's reward.
+        Assert.Equal(300, Saved().Data.BossStars);
+        Assert.Equal(100f, Saved().Data.BossLevel1);
+        Assert.False(Saved().CatInfoList[6].Locked);
         Engine.Run(18f);
         Animator boss = Boss().GetComponent<Animator>();
         Assert.True(boss.GetBool("wind") || boss.GetBool("wind0"));
@@ -210,6 +214,90 @@ public class BossTests : Game
 
         // The deceptive target picks arms to feint with.
         RunUntil(() => Scene.Arms.Any(a => a.Statu == BossArm.ArmState.deceptive), 12f);
+    }
+
+    [Fact]
+    public void AHitOnTheCircleEndsTheRunWithItsProgressAndABestRecord()
+    {
+        Play(1);
+        Engine.Run(10f);
+        BossModeBall ball = Object.FindObjectOfType<NormalBall>();
+        Scene.Circle.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
+        Assert.True(Scene.Circle.isOver);
+        Assert.Equal(0.25f, Time.timeScale);
+        Assert.True(Scene.Circle.GetComponent<Animator>().GetBool("die"));
+        Assert.Equal(10, Saved().Data.ClassicGameTime);
+        float time = Scene.Manager.GameTime;
+        Assert.InRange(time, 9.9f, 10.1f);
+        Scene.Circle.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
+        Assert.Equal(10, Saved().Data.ClassicGameTime);
+
+        Engine.Run(2.1f);
+        Assert.Equal(1f, Time.timeScale);
+        BossOverPanel over = Singleton<UIManager>.Instance.GetUI<BossOverPanel>();
+        Assert.True(over.IsAppear && over.Progesss.transform.GetChild(1).gameObject.activeSelf);
+        float best = Saved().Data.BossLevel2;
+        Assert.InRange(best, time / 125 * 100, time / 125 * 100 + 0.4f);
+        Assert.Equal("80", Scene.Circle.Sp.transform.GetChild(1).GetComponentInChildren<Text>().text);
+        over.SendMessage("Event");
+        Engine.Run(1f);
+        Assert.True(over.High.activeSelf);
+        Assert.Equal(best.ToString("F1") + "%", over.High.transform.GetChild(1).GetComponent<Text>().text);
+
+        // A retry costs 100 stars.
+        over.onRestart();
+        Assert.True(over.transform.GetChild(7).gameObject.activeSelf);
+        GameSettings.Instance.Data.StarAmount = 100;
+        over.onRestart();
+        Engine.Frame();
+        Assert.NotSame(Scene, BossScene.Current);
+        Assert.Equal(0, Saved().Data.StarAmount);
+        BossScene.Current.Choose.onBack();
+        Engine.Run(0.1f);
+        Assert.True(Singleton<UIManager>.Instance.GetUI<StartPanel>().IsAppear);
+    }
+
+    [Fact]
+    public void StageRewardsUnlockAndTheFinalWinLeadsToTheHappyEnding()
+    {
+        Play(4);
+        GameSettings.Instance.BossUnLocked = 2;
+        Scene.Manager.BossLevel = 3;
+        Scene.Manager.Bosstip.SetActive(true);
+        Assert.Equal(850, Saved().Data.StarAmount);
+        Assert.Equal(3, Saved().BossUnLocked);
+        Assert.False(Saved().CatInfoList[7].Locked);
+        Assert.Equal("800", Scene.Manager.Bosstip.GetComponentInChildren<Text>().text);
+        Scene.Manager.Bosstip.GetComponent<BossBonus>().Event();
+        Assert.False(Scene.Manager.Bosstip.activeSelf);
+        Assert.True(GameObject.Find("StageTip").GetComponent<Animator>().GetBool("3"));
+
+        // The final's animation event shows the dot; its timer plays out the win.
+        Scene.Final.transform.Find("Final0").SendMessage("onEnd");
+        Engine.Run(13.2f);
+        Assert.Equal(1850, Saved().Data.StarAmount);
+        Assert.False(Saved().CatInfoList[8].Locked);
+        Assert.True(Saved().Achivedata.three);
+        Assert.Equal(100f, Saved().Data.BossLevel5);
+        Assert.False(Scene.Body.gameObject.activeSelf);
+        Assert.All(Scene.Arms, a => Assert.True(a.Hand.GetComponent<Animator>().GetBool("7")));
+
+        Scene.Arms[1].Hand.SendMessage("on07End");
+        GameObject end = Scene.Final.transform.Find("End").gameObject;
+        Assert.False(end.activeSelf);
+        Scene.Arms[0].Hand.SendMessage("on07End");
+        Assert.True(end.activeSelf);
+        end.GetComponent<BossEnd>().onclick();
+        HappyEnding happy = Singleton<UIManager>.Instance.GetUI<HappyEnding>();
+        Assert.True(happy.IsAppear);
+        happy.onPlayMusic();
+        Assert.Equal("HappyEnding", AudioManager.Instance().GetComponent<AudioSource>().clip.name);
+        happy.onBoxClick();
+        happy.onClick();
+        Assert.True(happy.GetComponent<Animator>().GetBool("2"));
+        happy.onEnd();
+        Engine.Run(0.1f);
+        Assert.True(Singleton<UIManager>.Instance.GetUI<StartPanel>().IsAppear);
     }
 
     private void RunUntil(System.Func<bool> done, float limit = 20f)
