@@ -90,8 +90,12 @@ namespace UnityEngine
             pendingScene = null;
             for (int n = 0; n < 10 && roots.Count > 0; n++)
             {
-                foreach (GameObject go in roots.Where(g => !g.keptOnLoad).ToArray()) DestroyNow(go);
-                foreach (GameObject go in roots.ToArray()) DestroyNow(go);
+                foreach (GameObject go in roots.OrderBy(g => g.keptOnLoad).ToArray())
+                {
+                    try { DestroyNow(go); }
+                    catch (Exception e) { Debug.Log(e); }
+                    roots.Remove(go);
+                }
             }
             invokes.Clear();
             coroutines.Clear();
