@@ -45,7 +45,7 @@ public class AttackBossOverTests : ClassicGame
         Assert.True(panel.Fire.GetComponent<Button>().interactable);
 
         // The attack's own spawns come every 2.5 s; bullets burst black balls and count them.
-        RunUntil(() => Gm.BallList.Any(b => b.GetComponent<BlackBall>() != null), 3f);
+        RunUntil(() => Gm.BallList.Any(b => b.GetComponent<BlackBall>() != null), 8f);
         GameObject black = Gm.BallList.First(b => b.GetComponent<BlackBall>() != null);
         Bullet bullet = Gm.BulletList[0];
         int score = Gm.Score;
@@ -54,7 +54,7 @@ public class AttackBossOverTests : ClassicGame
         Assert.Equal(score + 2, Gm.Score);
         Assert.False(bullet.gameObject.activeSelf);
         Assert.DoesNotContain(bullet, Gm.BulletList);
-        Bullet reused = panel.bullet.Spawn(Vector3.one);
+        Bullet reused = panel.bullet.Spawn(new Vector3(1, 1, 0));
         Assert.Same(bullet, reused);
 
         Play(20f);

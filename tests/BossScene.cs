@@ -26,18 +26,6 @@ public class BossScene
         Current.Make();
     }
 
-    private static GameObject Add(GameObject parent, string name, params System.Type[] components)
-    {
-        return Scenes.Add(parent, name, components);
-    }
-
-    private static GameObject Hidden(GameObject parent, string name, params System.Type[] components)
-    {
-        GameObject go = Add(parent, name, components);
-        go.SetActive(false);
-        return go;
-    }
-
     private static T Prefab<T>(string name, string tag, params System.Type[] more) where T : Component
     {
         GameObject go = Prefabs.Make(name, tag, more);
@@ -46,46 +34,46 @@ public class BossScene
 
     private void Make()
     {
-        GameObject camera = Add(null, "Main Camera", typeof(Camera), typeof(Animator));
-        Add(null, "emoji", typeof(Animator));
-        GameObject reevoo = Add(null, "ReeVoo", typeof(Animator));
+        GameObject camera = Scenes.Add(null, "Main Camera", typeof(Camera), typeof(Animator));
+        Scenes.Add(null, "emoji", typeof(Animator));
+        GameObject reevoo = Scenes.Add(null, "ReeVoo", typeof(Animator));
         for (int i = 0; i < 7; i++)
         {
-            GameObject part = Add(reevoo, "Part" + i);
+            GameObject part = Scenes.Add(reevoo, "Part" + i);
             part.SetActive(i < 3);
         }
-        GameObject canvas = Add(null, "Canvas");
+        GameObject canvas = Scenes.Add(null, "Canvas");
         Scenes.StarPanel(canvas);
 
         // The rotating shield: four pieces, the circle beside them, and the auto-turn arrows at child 9.
-        GameObject ban = Hidden(null, "Ban", typeof(Ban));
+        GameObject ban = Prefabs.Hidden(null, "Ban", typeof(Ban));
         Ban = ban.GetComponent<Ban>();
         for (int i = 0; i < 4; i++)
         {
-            GameObject piece = Add(ban, "Defence" + i, typeof(Defences), typeof(Collider2D));
+            GameObject piece = Scenes.Add(ban, "Defence" + i, typeof(Defences), typeof(Collider2D));
             piece.tag = "Defences";
             Defences[i] = piece.GetComponent<Defences>();
             Defences[i].Camera = camera;
         }
-        GameObject circle = Add(ban, "Circle_0", typeof(BossCircle), typeof(Animator), typeof(Collider2D));
+        GameObject circle = Scenes.Add(ban, "Circle_0", typeof(BossCircle), typeof(Animator), typeof(Collider2D));
         circle.tag = "circle";
         Circle = circle.GetComponent<BossCircle>();
         for (int i = 5; i < 9; i++)
         {
-            Add(ban, "Deco" + i);
+            Scenes.Add(ban, "Deco" + i);
         }
-        GameObject arrows = Add(ban, "Arrows");
-        Add(Add(arrows, "Left"), "Anim", typeof(Animator));
-        Add(Add(arrows, "Right"), "Anim", typeof(Animator));
-        Ban.Controller = Add(canvas, "Controller", typeof(RightController), typeof(CanvasGroup));
+        GameObject arrows = Scenes.Add(ban, "Arrows");
+        Scenes.Add(Scenes.Add(arrows, "Left"), "Anim", typeof(Animator));
+        Scenes.Add(Scenes.Add(arrows, "Right"), "Anim", typeof(Animator));
+        Ban.Controller = Scenes.Add(canvas, "Controller", typeof(RightController), typeof(CanvasGroup));
 
-        GameObject list = Add(null, "BuilderList", typeof(BuilderManager));
+        GameObject list = Scenes.Add(null, "BuilderList", typeof(BuilderManager));
         Manager = list.GetComponent<BuilderManager>();
         Manager.Boss = BossPrefab();
         Manager.BG = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            Manager.BG[i] = Hidden(null, "BossBG" + i);
+            Manager.BG[i] = Prefabs.Hidden(null, "BossBG" + i);
         }
         Manager.BuilderList1 = new List<GameObject>();
         Manager.BuilderList2 = new List<GameObject>();
@@ -97,80 +85,80 @@ public class BossScene
         }
         for (int i = 0; i < 14; i++)
         {
-            GameObject b = Add(list, "BossBuilder" + i, typeof(BossModeBuilder));
+            GameObject b = Scenes.Add(list, "BossBuilder" + i, typeof(BossModeBuilder));
             b.transform.position = new Vector3(4 * Mathf.Cos(i * 0.4488f), 4 * Mathf.Sin(i * 0.4488f), 0);
             b.GetComponent<BossModeBuilder>().ball = balls;
             Manager.BossBuilderList.Add(b);
         }
-        Final = Hidden(null, "BossFinal");
+        Final = Prefabs.Hidden(null, "BossFinal");
         Manager.BossFinal = Final;
         Circle.boss = Final;
-        Manager.Bosstip = Hidden(canvas, "Bonus", typeof(BossBonus));
-        Add(Manager.Bosstip, "Stars", typeof(Text));
-        GameObject tip = Add(canvas, "StageTip", typeof(Animator), typeof(BossChahua));
+        Manager.Bosstip = Prefabs.Hidden(canvas, "Bonus", typeof(BossBonus));
+        Scenes.Add(Manager.Bosstip, "Stars", typeof(Text));
+        GameObject tip = Scenes.Add(canvas, "StageTip", typeof(Animator), typeof(BossChahua));
         tip.GetComponent<BossChahua>().Boss = Final;
         Manager.Bosstip.GetComponent<BossBonus>().Bosstip = tip;
         FinalStage(reevoo);
 
         ChoosePanel(canvas, list, ban);
-        BossOverPanel over = Hidden(canvas, "BossOverPanel", typeof(BossOverPanel), typeof(Animator)).GetComponent<BossOverPanel>();
-        over.High = Hidden(over.gameObject, "High");
-        Add(over.High, "Label", typeof(Text));
-        Add(over.High, "Value", typeof(Text));
-        over.Progesss = Add(over.gameObject, "Progress");
+        BossOverPanel over = Prefabs.Hidden(canvas, "BossOverPanel", typeof(BossOverPanel), typeof(Animator)).GetComponent<BossOverPanel>();
+        over.High = Prefabs.Hidden(over.gameObject, "High");
+        Scenes.Add(over.High, "Label", typeof(Text));
+        Scenes.Add(over.High, "Value", typeof(Text));
+        over.Progesss = Scenes.Add(over.gameObject, "Progress");
         for (int i = 0; i < 5; i++)
         {
-            Hidden(over.Progesss, "Level" + i);
+            Prefabs.Hidden(over.Progesss, "Level" + i);
         }
-        Add(over.gameObject, "Retry", typeof(Button));
-        Add(over.gameObject, "Back", typeof(Button));
-        Add(over.gameObject, "Title", typeof(Text));
-        Add(over.gameObject, "Percent", typeof(Text));
-        Add(over.gameObject, "Bar", typeof(Image));
-        Hidden(over.gameObject, "Notice");
+        Scenes.Add(over.gameObject, "Retry", typeof(Button));
+        Scenes.Add(over.gameObject, "Back", typeof(Button));
+        Scenes.Add(over.gameObject, "Title", typeof(Text));
+        Scenes.Add(over.gameObject, "Percent", typeof(Text));
+        Scenes.Add(over.gameObject, "Bar", typeof(Image));
+        Prefabs.Hidden(over.gameObject, "Notice");
         Circle.Sp = GameObject.Find("StarPanel");
-        Hidden(canvas, "HappyEnding", typeof(HappyEnding), typeof(Animator));
+        Prefabs.Hidden(canvas, "HappyEnding", typeof(HappyEnding), typeof(Animator));
     }
 
     private void ChoosePanel(GameObject canvas, GameObject list, GameObject ban)
     {
-        GameObject go = Hidden(canvas, "BossChoosePanel", typeof(BossChoosePanel));
+        GameObject go = Prefabs.Hidden(canvas, "BossChoosePanel", typeof(BossChoosePanel));
         Choose = go.GetComponent<BossChoosePanel>();
-        Intro = Add(canvas, "Intro", typeof(BossStart), typeof(Animator));
+        Intro = Scenes.Add(canvas, "Intro", typeof(BossStart), typeof(Animator));
         Intro.GetComponent<BossStart>().Pl = go;
         Choose.BuildMrg = list;
         Choose.Ban = ban;
-        Add(go, "Title", typeof(Text));
-        Add(go, "Back", typeof(Button));
+        Scenes.Add(go, "Title", typeof(Text));
+        Scenes.Add(go, "Back", typeof(Button));
         for (int i = 1; i < 5; i++)
         {
-            Hidden(go, "Unlocked" + i);
+            Prefabs.Hidden(go, "Unlocked" + i);
         }
-        Add(go, "Start", typeof(Button));
+        Scenes.Add(go, "Start", typeof(Button));
         for (int i = 1; i < 5; i++)
         {
-            GameObject slot = Add(go, "Level" + i);
-            Hidden(slot, "Open", typeof(Button)).transform.localPosition = new Vector3(100 * i, 0, 0);
-            Add(slot, "Lock");
-            Add(slot, "LockText", typeof(Text));
+            GameObject slot = Scenes.Add(go, "Level" + i);
+            Prefabs.Hidden(slot, "Open", typeof(Button)).transform.localPosition = new Vector3(100 * i, 0, 0);
+            Scenes.Add(slot, "Lock");
+            Scenes.Add(slot, "LockText", typeof(Text));
         }
-        Add(go, "Level0", typeof(Button));
-        Add(go, "Marker", typeof(Animator));
-        Hidden(go, "Notice");
-        Choose.Guide = Hidden(canvas, "BossGuide", typeof(Animator));
-        Choose.Bt = Hidden(canvas, "GuideBt", typeof(Button));
-        Choose.BG = Hidden(canvas, "GuideBG", typeof(Image));
-        GameObject panel = Hidden(canvas, "BossPanel", typeof(BossPanel));
-        Add(panel, "Stars");
-        Add(panel, "Time");
-        GameObject pause = Add(panel, "Pause");
-        Add(pause, "PauseBt", typeof(Button));
-        Hidden(pause, "Menu", typeof(Animator));
+        Scenes.Add(go, "Level0", typeof(Button));
+        Scenes.Add(go, "Marker", typeof(Animator));
+        Prefabs.Hidden(go, "Notice");
+        Choose.Guide = Prefabs.Hidden(canvas, "BossGuide", typeof(Animator));
+        Choose.Bt = Prefabs.Hidden(canvas, "GuideBt", typeof(Button));
+        Choose.BG = Prefabs.Hidden(canvas, "GuideBG", typeof(Image));
+        GameObject panel = Prefabs.Hidden(canvas, "BossPanel", typeof(BossPanel));
+        Scenes.Add(panel, "Stars");
+        Scenes.Add(panel, "Time");
+        GameObject pause = Scenes.Add(panel, "Pause");
+        Scenes.Add(pause, "PauseBt", typeof(Button));
+        Prefabs.Hidden(pause, "Menu", typeof(Animator));
         Choose.Panel = panel;
         Choose.Role = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
-            Choose.Role[i] = Hidden(go, "Role" + i);
+            Choose.Role[i] = Prefabs.Hidden(go, "Role" + i);
         }
     }
 
@@ -231,45 +219,45 @@ public class BossScene
         shot.speed = 0.03f;
         shot.ChildBall = new GameObject[0];
         SperateBalll split = Sperate("ArmSplit");
-        GameObject body = Add(Final, "Body", typeof(BossBody), typeof(Animator));
+        GameObject body = Scenes.Add(Final, "Body", typeof(BossBody), typeof(Animator));
         Body = body.GetComponent<BossBody>();
-        GameObject gun = Add(body, "Gun", typeof(BossGun), typeof(Animator));
+        GameObject gun = Scenes.Add(body, "Gun", typeof(BossGun), typeof(Animator));
         Gun = gun.GetComponent<BossGun>();
         Gun.b = shot;
         Gun.Laser = Laser();
         for (int i = 0; i < 4; i++)
         {
-            Add(gun, i == 3 ? "Muzzle" : "Part" + i).transform.localPosition = new Vector3(0, i == 3 ? -0.5f : 0, 0);
+            Scenes.Add(gun, i == 3 ? "Muzzle" : "Part" + i).transform.localPosition = new Vector3(0, i == 3 ? -0.5f : 0, 0);
         }
-        Add(gun, "Part4");
-        GameObject end = Hidden(Final, "End", typeof(BossEnd));
+        Scenes.Add(gun, "Part4");
+        GameObject end = Prefabs.Hidden(Final, "End", typeof(BossEnd));
         GameObject[] hands = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
             Vector3 corner = new Vector3(i % 2 == 0 ? -4 : 4, i < 2 ? 3 : -3, 0);
-            GameObject arm = Add(Final, "Arm" + i, typeof(BossArm), typeof(Animator));
+            GameObject arm = Scenes.Add(Final, "Arm" + i, typeof(BossArm), typeof(Animator));
             BossArm a = arm.GetComponent<BossArm>();
-            a.Bone = Add(arm, "Bone");
-            a.IK = Add(arm, "IK");
+            a.Bone = Scenes.Add(arm, "Bone");
+            a.IK = Scenes.Add(arm, "IK");
             a.IK.transform.position = corner;
-            Add(a.IK, "Anim", typeof(Animator), typeof(ArmIK)).GetComponent<ArmIK>().Arm = arm;
-            a.Hand = Add(arm, "Hand", typeof(Animator), typeof(BossHand), typeof(Collider2D));
+            Scenes.Add(a.IK, "Anim", typeof(Animator), typeof(ArmIK)).GetComponent<ArmIK>().Arm = arm;
+            a.Hand = Scenes.Add(arm, "Hand", typeof(Animator), typeof(BossHand), typeof(Collider2D));
             a.Hand.tag = "arm";
             for (int k = 0; k < 8; k++)
             {
-                GameObject fx = Hidden(a.Hand, "Fx" + k);
+                GameObject fx = Prefabs.Hidden(a.Hand, "Fx" + k);
                 if (k == 7)
                 {
-                    Add(fx, "Firework", typeof(ArmFirework));
+                    Scenes.Add(fx, "Firework", typeof(ArmFirework));
                 }
             }
             BossHand hand = a.Hand.GetComponent<BossHand>();
             hand.Arm = arm;
             hand.End = end;
             hand.isjudge = i == 0;
-            a.Area = Hidden(arm, "Area", typeof(Collider2D));
+            a.Area = Prefabs.Hidden(arm, "Area", typeof(Collider2D));
             a.Area.tag = (i + 1).ToString();
-            a.BulletPos = Add(arm, "BulletPos");
+            a.BulletPos = Scenes.Add(arm, "BulletPos");
             a.b = shot;
             a.sb = split;
             a.Time = 3 + i;
@@ -279,7 +267,7 @@ public class BossScene
         }
         for (int i = 0; i < 4; i++)
         {
-            Targets[i] = Add(reevoo, "Target" + i, typeof(IKPos), typeof(Collider2D)).GetComponent<IKPos>();
+            Targets[i] = Scenes.Add(reevoo, "Target" + i, typeof(IKPos), typeof(Collider2D)).GetComponent<IKPos>();
             Targets[i].Arm = new GameObject[4];
             for (int k = 0; k < 4; k++)
             {
@@ -289,11 +277,11 @@ public class BossScene
             Targets[i].isdeceptive = i == 0;
             Targets[i].transform.position = new Vector3(i % 2 == 0 ? -1 : 1, i < 2 ? 1 : -1, 0);
         }
-        GameObject[] finals = { Add(Final, "Final0", typeof(Animator), typeof(Final)), Add(Final, "Final1", typeof(Animator)) };
-        GameObject elec = Hidden(Final, "Elec");
-        Add(elec, "Wire", typeof(BossElec), typeof(Collider2D)).tag = "elec";
-        elec.transform.GetChild(0).GetComponent<BossElec>().elecbomb = Hidden(elec, "Bomb");
-        Dot = Hidden(Final, "Dot", typeof(FinalDot), typeof(Animator)).GetComponent<FinalDot>();
+        GameObject[] finals = { Scenes.Add(Final, "Final0", typeof(Animator), typeof(Final)), Scenes.Add(Final, "Final1", typeof(Animator)) };
+        GameObject elec = Prefabs.Hidden(Final, "Elec");
+        Scenes.Add(elec, "Wire", typeof(BossElec), typeof(Collider2D)).tag = "elec";
+        elec.transform.GetChild(0).GetComponent<BossElec>().elecbomb = Prefabs.Hidden(elec, "Bomb");
+        Dot = Prefabs.Hidden(Final, "Dot", typeof(FinalDot), typeof(Animator)).GetComponent<FinalDot>();
         Dot.elec = elec;
         Dot.Hand = hands;
         Dot.Arm = new GameObject[4];

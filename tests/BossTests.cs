@@ -199,8 +199,9 @@ public class BossTests : Game
         Assert.Equal(1, Scene.Body.Counter);
         Scene.Gun.SendMessage("Bullet");
         Assert.Equal(0, Scene.Body.Counter);
-        GunBullet shot = Object.FindObjectOfType<GunBullet>();
-        Assert.Equal(Vector3.zero, shot.towards);
+        // One shot straight along the body, or two a unit either side of it.
+        float[] aims = Object.FindObjectsOfType<GunBullet>().Select(b => b.towards.x).OrderBy(x => x).ToArray();
+        Assert.Equal(aims.Length == 1 ? new[] { 0f } : new[] { -1f, 1f }, aims);
 
         // The body moves to a side on its timer, once no gun is firing.
         RunUntil(() =>

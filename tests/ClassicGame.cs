@@ -33,14 +33,24 @@ public abstract class ClassicGame : Game
         }
     }
 
+    /// <summary>Red on triangle 0 and yellow on triangle 1 raise defence 0 between them.</summary>
+    protected void FillDefence0()
+    {
+        Touch(Spawn(1), Scene.Triangles[0].gameObject);
+        Touch(Spawn(0), Scene.Triangles[1].gameObject);
+    }
+
     /// <summary>Spawns a ball from emitter (quadrant, index) of the Main scene's builders.</summary>
     protected GameObject Spawn(int ball, int quadrant = 0, int index = 3)
     {
-        Scene.Builders.BuilderList1[0].GetComponent<Builder>();
-        Builder b = (quadrant == 0 ? Scene.Builders.BuilderList1 : quadrant == 1 ? Scene.Builders.BuilderList2
-            : quadrant == 2 ? Scene.Builders.BuilderList3 : Scene.Builders.BuilderList4)[index].GetComponent<Builder>();
-        b.CreateBall(ball);
+        Emitter(quadrant, index).CreateBall(ball);
         return Gm.BallList[Gm.BallList.Count - 1];
+    }
+
+    protected Builder Emitter(int quadrant, int index)
+    {
+        return (quadrant == 0 ? Scene.Builders.BuilderList1 : quadrant == 1 ? Scene.Builders.BuilderList2
+            : quadrant == 2 ? Scene.Builders.BuilderList3 : Scene.Builders.BuilderList4)[index].GetComponent<Builder>();
     }
 
     /// <summary>Plays for a while; balls that reach the ring burst there, as the ring's colliders would make them.</summary>

@@ -58,8 +58,7 @@ public class ClassicFlowTests : ClassicGame
     private Builder EmitterOf(GameObject ball)
     {
         Ball b = ball.GetComponent<Ball>();
-        return (b.BuilderInfo[0] == 0 ? Scene.Builders.BuilderList1 : b.BuilderInfo[0] == 1 ? Scene.Builders.BuilderList2
-            : b.BuilderInfo[0] == 2 ? Scene.Builders.BuilderList3 : Scene.Builders.BuilderList4)[b.BuilderInfo[1]].GetComponent<Builder>();
+        return Emitter(b.BuilderInfo[0], b.BuilderInfo[1]);
     }
 
     [Fact]

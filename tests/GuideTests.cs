@@ -17,7 +17,7 @@ public class GuideTests : Game
     public void TheGuideWalksFiveStepsThenStartsAClassicGame()
     {
         Engine.RegisterScene("help", HelpScene.Build);
-        Engine.RegisterScene("Main", () => Scenes.Add(null, "Main"));
+        Engine.RegisterScene("Main", MainScene.Build);
         GameSettings.Instance.Language = "German";
         Engine.LoadScene("help");
         GuidePanel guide = GameObject.Find("GuidePanel").GetComponent<GuidePanel>();
@@ -52,7 +52,7 @@ public class GuideTests : Game
         }
         Assert.Equal(GameManager.GameState.GameRunning, gm.GameStatu);
         Engine.Frame();
-        Assert.NotNull(GameObject.Find("Main"));
+        Assert.NotNull(GameObject.Find("GamePanel"));
         Assert.Null(GameObject.Find("GuidePanel"));
         Assert.True(gm.timer.IsStart && !gm.timer.IsPause);
     }

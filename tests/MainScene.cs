@@ -21,28 +21,16 @@ public class MainScene
         Current.Make();
     }
 
-    private static GameObject Add(GameObject parent, string name, params System.Type[] components)
-    {
-        return Scenes.Add(parent, name, components);
-    }
-
-    private static GameObject Hidden(GameObject parent, string name, params System.Type[] components)
-    {
-        GameObject go = Add(parent, name, components);
-        go.SetActive(false);
-        return go;
-    }
-
     private void Make()
     {
-        Add(null, "Main Camera", typeof(Camera), typeof(Animator));
-        Add(null, "BG");
-        Add(null, "emoji", typeof(Animator));
-        ReeVoo = Add(null, "ReeVoo", typeof(Animator), typeof(Animation));
-        GameObject canvas = Add(null, "Canvas");
-        GameObject panel = Add(canvas, "GamePanel", typeof(GamePanel));
+        Scenes.Add(null, "Main Camera", typeof(Camera), typeof(Animator));
+        Scenes.Add(null, "BG");
+        Scenes.Add(null, "emoji", typeof(Animator));
+        ReeVoo = Scenes.Add(null, "ReeVoo", typeof(Animator), typeof(Animation));
+        GameObject canvas = Scenes.Add(null, "Canvas");
+        GameObject panel = Scenes.Add(canvas, "GamePanel", typeof(GamePanel));
         Panel = panel.GetComponent<GamePanel>();
-        GameObject circle = Add(null, "Circle", typeof(CircleController), typeof(Animator), typeof(Collider2D));
+        GameObject circle = Scenes.Add(null, "Circle", typeof(CircleController), typeof(Animator), typeof(Collider2D));
         circle.tag = "circle";
         Circle = circle.GetComponent<CircleController>();
         Circle.Gp = Panel;
@@ -51,13 +39,13 @@ public class MainScene
         Panel.MainBody = new GameObject[12];
         for (int i = 0; i < 4; i++)
         {
-            Panel.MainBody[i] = Hidden(ReeVoo, "Turret" + i, typeof(SpriteRenderer), typeof(Animator));
+            Panel.MainBody[i] = Prefabs.Hidden(ReeVoo, "Turret" + i, typeof(SpriteRenderer), typeof(Animator));
         }
         for (int i = 0; i < 4; i++)
         {
-            GameObject tri = Add(ReeVoo, "Triangle" + i, typeof(TriangleController), typeof(SpriteRenderer), typeof(Animator), typeof(Collider2D));
+            GameObject tri = Scenes.Add(ReeVoo, "Triangle" + i, typeof(TriangleController), typeof(SpriteRenderer), typeof(Animator), typeof(Collider2D));
             tri.tag = "triangle";
-            Add(tri, "colorstatu", typeof(SpriteRenderer));
+            Scenes.Add(tri, "colorstatu", typeof(SpriteRenderer));
             Triangles[i] = tri.GetComponent<TriangleController>();
             Triangles[i].ColorStatu = i % 2 == 0 ? TriangleController.ColorStatusEffect.Red : TriangleController.ColorStatusEffect.Orange;
             Triangles[i].ColorSprites = Scenes.Sprites("color", 3);
@@ -65,10 +53,10 @@ public class MainScene
         }
         for (int i = 0; i < 4; i++)
         {
-            GameObject def = Add(ReeVoo, "Defence" + i, typeof(DefController), typeof(Collider2D));
+            GameObject def = Scenes.Add(ReeVoo, "Defence" + i, typeof(DefController), typeof(Collider2D));
             def.tag = "def";
             Defences[i] = def.GetComponent<DefController>();
-            Defences[i].Def = Add(def, "Def", typeof(Animator), typeof(SpriteRenderer));
+            Defences[i].Def = Scenes.Add(def, "Def", typeof(Animator), typeof(SpriteRenderer));
             Defences[i].Triangles = new[] { Triangles[i].gameObject, Triangles[(i + 1) % 4].gameObject };
             Panel.MainBody[8 + i] = def;
         }
@@ -77,52 +65,52 @@ public class MainScene
             Triangles[i].Def = new[] { Defences[(i + 3) % 4].gameObject, Defences[i].gameObject };
         }
 
-        Panel.BG = Add(Add(panel, "Bar"), "Fill", typeof(Image)).GetComponent<Image>();
+        Panel.BG = Scenes.Add(Scenes.Add(panel, "Bar"), "Fill", typeof(Image)).GetComponent<Image>();
         Panel.BG.fillAmount = 0.04f;
-        Panel.Header = Add(panel, "Header", typeof(Image)).GetComponent<Image>();
+        Panel.Header = Scenes.Add(panel, "Header", typeof(Image)).GetComponent<Image>();
         Panel.Board = Scenes.Sprites("board", 7);
-        Panel.HitPanel = Add(panel, "HitPanel", typeof(Animation));
+        Panel.HitPanel = Scenes.Add(panel, "HitPanel", typeof(Animation));
         Panel.FireUp = Prefabs.Make("FireUp", "Untagged");
         Panel.Combo = Prefabs.Make("Combo", "Untagged", typeof(Image));
         Scenes.Add(Panel.Combo, "Text", typeof(Text)).GetComponent<Text>().text = "x";
-        Panel.Level = Add(panel, "Level", typeof(Text), typeof(Animation));
-        Panel.DarkTip = Add(panel, "DarkTip", typeof(Animation));
-        Panel.Fire_Ready = Hidden(panel, "Fire_Ready", typeof(Button));
-        Panel.Fire = Hidden(panel, "Fire", typeof(Button));
-        Panel.AttackMode = Add(panel, "AttackMode");
-        Panel.LaserBt = Add(panel, "LaserBt", typeof(Image), typeof(Button));
-        Add(Panel.LaserBt, "Icon", typeof(Image));
-        Add(Panel.LaserBt, "Count", typeof(Text));
-        Add(Panel.LaserBt, "Cd", typeof(Animator), typeof(Cd));
-        Panel.MainShield = Hidden(ReeVoo, "MainShield");
+        Panel.Level = Scenes.Add(panel, "Level", typeof(Text), typeof(Animation));
+        Panel.DarkTip = Scenes.Add(panel, "DarkTip", typeof(Animation));
+        Panel.Fire_Ready = Prefabs.Hidden(panel, "Fire_Ready", typeof(Button));
+        Panel.Fire = Prefabs.Hidden(panel, "Fire", typeof(Button));
+        Panel.AttackMode = Scenes.Add(panel, "AttackMode");
+        Panel.LaserBt = Scenes.Add(panel, "LaserBt", typeof(Image), typeof(Button));
+        Scenes.Add(Panel.LaserBt, "Icon", typeof(Image));
+        Scenes.Add(Panel.LaserBt, "Count", typeof(Text));
+        Scenes.Add(Panel.LaserBt, "Cd", typeof(Animator), typeof(Cd));
+        Panel.MainShield = Prefabs.Hidden(ReeVoo, "MainShield");
         Panel.Skin = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            Panel.Skin[i] = Add(null, "Skin" + i);
+            Panel.Skin[i] = Scenes.Add(null, "Skin" + i);
             Panel.Skin[i].SetActive(i == 0);
         }
         Panel.Role = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
-            Panel.Role[i] = Hidden(panel, "Role" + i);
-            Add(Panel.Role[i], "Cat", typeof(Animator));
+            Panel.Role[i] = Prefabs.Hidden(panel, "Role" + i);
+            Scenes.Add(Panel.Role[i], "Cat", typeof(Animator));
         }
         Panel.Item = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
-            Panel.Item[i] = Hidden(ReeVoo, "Laser" + i, typeof(Item), typeof(Collider2D));
+            Panel.Item[i] = Prefabs.Hidden(ReeVoo, "Laser" + i, typeof(Item), typeof(Collider2D));
             Panel.Item[i].tag = "Laser";
         }
-        Panel.BG_Partical = Add(null, "BG_Partical");
-        Panel.BG_Partical_Boss = Hidden(null, "BG_Partical_Boss");
+        Panel.BG_Partical = Scenes.Add(null, "BG_Partical");
+        Panel.BG_Partical_Boss = Prefabs.Hidden(null, "BG_Partical_Boss");
         Panel.bullet = Prefabs.Make("Bullet", "bullet", typeof(Bullet), typeof(Collider2D)).GetComponent<Bullet>();
         Panel.bullet.effects = Prefabs.Make("Explosion", "Untagged");
-        Add(panel, "Main_Score", typeof(Text));
-        GameObject touch = Add(panel, "Touch", typeof(Controller), typeof(GameController));
+        Scenes.Add(panel, "Main_Score", typeof(Text));
+        GameObject touch = Scenes.Add(panel, "Touch", typeof(Controller), typeof(GameController));
         Touch = touch.GetComponent<Controller>();
-        Touch.LeftBar = Add(touch, "LeftBar", typeof(Image)).GetComponent<Image>();
-        Touch.RightBar = Add(touch, "RightBar", typeof(Image)).GetComponent<Image>();
-        Add(panel, "RightTouch", typeof(RightController), typeof(CanvasGroup));
+        Touch.LeftBar = Scenes.Add(touch, "LeftBar", typeof(Image)).GetComponent<Image>();
+        Touch.RightBar = Scenes.Add(touch, "RightBar", typeof(Image)).GetComponent<Image>();
+        Scenes.Add(panel, "RightTouch", typeof(RightController), typeof(CanvasGroup));
 
         Panels(canvas);
         Scenes.StarPanel(canvas);
@@ -132,52 +120,52 @@ public class MainScene
 
     private void Panels(GameObject canvas)
     {
-        Hidden(canvas, "PausePanel", typeof(PausePanel), typeof(Animator));
-        Hidden(canvas, "ClockPanel", typeof(ClockPanel), typeof(Image), typeof(AudioSource));
-        Hidden(canvas, "FreezePanel", typeof(FreezePanel), typeof(Image), typeof(AudioSource));
-        Hidden(canvas, "AttackPanel", typeof(AttackPanel));
-        GameObject dbl = Hidden(canvas, "DoublePanel", typeof(DoublePanel), typeof(Image));
+        Prefabs.Hidden(canvas, "PausePanel", typeof(PausePanel), typeof(Animator));
+        Prefabs.Hidden(canvas, "ClockPanel", typeof(ClockPanel), typeof(Image), typeof(AudioSource));
+        Prefabs.Hidden(canvas, "FreezePanel", typeof(FreezePanel), typeof(Image), typeof(AudioSource));
+        Prefabs.Hidden(canvas, "AttackPanel", typeof(AttackPanel));
+        GameObject dbl = Prefabs.Hidden(canvas, "DoublePanel", typeof(DoublePanel), typeof(Image));
         DoublePanel doublePanel = dbl.GetComponent<DoublePanel>();
-        doublePanel.Bar = Add(dbl, "Bar", typeof(Image), typeof(Animator)).GetComponent<Image>();
-        doublePanel.tip = Add(dbl, "Tip", typeof(Animation), typeof(Text));
+        doublePanel.Bar = Scenes.Add(dbl, "Bar", typeof(Image), typeof(Animator)).GetComponent<Image>();
+        doublePanel.tip = Scenes.Add(dbl, "Tip", typeof(Animation), typeof(Text));
 
         // The over panel: scores, the shop (items 8 and 9, notice 10), the stats and the award.
-        GameObject over = Hidden(canvas, "OverPanel", typeof(OverPanel), typeof(Animator));
+        GameObject over = Prefabs.Hidden(canvas, "OverPanel", typeof(OverPanel), typeof(Animator));
         OverPanel overPanel = over.GetComponent<OverPanel>();
-        GameObject scores = Add(over, "Scores");
-        Add(scores, "Scored", typeof(Text));
-        Add(scores, "HighScore", typeof(Text));
-        GameObject shop = Add(over, "Shop");
+        GameObject scores = Scenes.Add(over, "Scores");
+        Scenes.Add(scores, "Scored", typeof(Text));
+        Scenes.Add(scores, "HighScore", typeof(Text));
+        GameObject shop = Scenes.Add(over, "Shop");
         for (int i = 0; i < 8; i++)
         {
-            Add(shop, "Label" + i, typeof(Text));
+            Scenes.Add(shop, "Label" + i, typeof(Text));
         }
         for (int i = 0; i < 2; i++)
         {
-            GameObject item = Add(shop, "Item" + i);
-            Add(item, "Icon");
-            Add(item, "Buy", typeof(Button));
-            Hidden(item, "Owned");
+            GameObject item = Scenes.Add(shop, "Item" + i);
+            Scenes.Add(item, "Icon");
+            Scenes.Add(item, "Buy", typeof(Button));
+            Prefabs.Hidden(item, "Owned");
         }
-        Hidden(shop, "Notice");
-        GameObject stats = Add(over, "Stats");
+        Prefabs.Hidden(shop, "Notice");
+        GameObject stats = Scenes.Add(over, "Stats");
         for (int i = 0; i < 6; i++)
         {
-            Add(stats, "Stat" + i, typeof(Text));
+            Scenes.Add(stats, "Stat" + i, typeof(Text));
         }
-        Add(Add(stats, "Award"), "Text", typeof(Text));
-        overPanel.Stars = Add(over, "Stars");
+        Scenes.Add(Scenes.Add(stats, "Award"), "Text", typeof(Text));
+        overPanel.Stars = Scenes.Add(over, "Stars");
         for (int i = 0; i < 5; i++)
         {
-            Hidden(overPanel.Stars, "Star" + i);
+            Prefabs.Hidden(overPanel.Stars, "Star" + i);
         }
-        overPanel.emoji = Add(over, "Emoji", typeof(Image));
+        overPanel.emoji = Scenes.Add(over, "Emoji", typeof(Image));
         overPanel.emojisprite = Scenes.Sprites("emoji", 5);
     }
 
     private void BuilderList()
     {
-        GameObject list = Add(null, "BuilderList", typeof(BuilderController));
+        GameObject list = Scenes.Add(null, "BuilderList", typeof(BuilderController));
         Builders = list.GetComponent<BuilderController>();
         BlackBall black = Prefabs.Ball<BlackBall>();
         FlashBurst flash = Prefabs.Make("FlashBurst", "Untagged", typeof(FlashBurst), typeof(AudioSource), typeof(Collider2D)).GetComponent<FlashBurst>();

@@ -26,11 +26,11 @@ public static class Prefabs
         return ball;
     }
 
-    /// <summary>A collider with a tag, as what a ball touches.</summary>
-    public static Collider2D Collider(string name, string tag, GameObject parent = null)
+    /// <summary>A scene object that starts switched off.</summary>
+    public static GameObject Hidden(GameObject parent, string name, params Type[] components)
     {
-        GameObject go = Scenes.Add(parent, name, typeof(Collider2D));
-        go.tag = tag;
-        return go.GetComponent<Collider2D>();
+        GameObject go = Scenes.Add(parent, name, components);
+        go.SetActive(false);
+        return go;
     }
 }

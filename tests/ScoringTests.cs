@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>Job 11: hits and scoring on triangles, defences and the circle.</summary>
 public class ScoringTests : ClassicGame
 {
-    private void FillDefence0()
-    {
-        Touch(Spawn(1), Scene.Triangles[0].gameObject);
-        Touch(Spawn(0), Scene.Triangles[1].gameObject);
-    }
-
     [Fact]
     public void ColourBallsBuildADefenceAndBlockedBlackBallsScoreAndCountCombos()
     {

@@ -5,12 +5,6 @@ using Xunit;
 /// <summary>Job 11's special balls.</summary>
 public class SpecialBallTests : ClassicGame
 {
-    private void FillDefence0()
-    {
-        Touch(Spawn(1), Scene.Triangles[0].gameObject);
-        Touch(Spawn(0), Scene.Triangles[1].gameObject);
-    }
-
     [Fact]
     public void TimeFreezeAndDoubleScoreBallsChangeTheGameForAWhile()
     {
@@ -143,11 +137,5 @@ public class SpecialBallTests : ClassicGame
         Assert.False(yellow.activeSelf);
         Assert.Equal(blacks + 1, Gm.BallList.Count(b => b.GetComponent<BlackBall>() != null));
         Assert.Contains(Gm.BallList, b => b.GetComponent<BlackBall>() != null && b.transform.position == where);
-    }
-
-    private Builder Emitter(int quadrant, int index)
-    {
-        return (quadrant == 0 ? Scene.Builders.BuilderList1 : quadrant == 1 ? Scene.Builders.BuilderList2
-            : quadrant == 2 ? Scene.Builders.BuilderList3 : Scene.Builders.BuilderList4)[index].GetComponent<Builder>();
     }
 }
