@@ -195,21 +195,14 @@ namespace UnityEngine
             {
                 if (!b.awoken || !b.enabled) continue;
                 Call(b, "OnDisable");
-                foreach (Coroutine co in coroutines.Where(co => co.Owner == b)) co.Stopped = true;
+                (b as MonoBehaviour)?.StopAllCoroutines();
             }
         }
 
+        // The object and the descendants that are on with it.
         private static Behaviour[] Subtree(GameObject go)
         {
-            return go.Tree(true).Where(g => g == go || (g.activeSelf && AncestorsActive(g, go)))
-                .SelectMany(g => g.components).OfType<Behaviour>().ToArray();
-        }
-
-        private static bool AncestorsActive(GameObject g, GameObject top)
-        {
-            for (Transform t = g.transform.parent; t != null && t.gameObject != top; t = t.parent)
-                if (!t.gameObject.activeSelf) return false;
-            return true;
+            return go.Tree(false).SelectMany(g => g.components).OfType<Behaviour>().ToArray();
         }
 
         internal static void AddInvoke(MonoBehaviour target, string method, float time)
