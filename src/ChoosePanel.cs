@@ -212,6 +212,7 @@ public class ChoosePanel : UIBase
             GameSettings.Instance.Data.StarAmount -= 100;
             GameSettings.Instance.SaveToJSON(SavedSettingsPath);
             Singleton<UIManager>.Instance.Clear();
+            Singleton<LevelManager>.Instance.BossLevelReset();
             SceneManager.LoadScene("BossMode");
         }
         else

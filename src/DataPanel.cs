@@ -113,18 +113,17 @@ public class DataPanel : UIBase {
         // Only the even indexes of the Text array are written, so this depends on the order of the
         // Text children.
         Text[] text = transform.GetChild(1).GetComponentsInChildren<Text>();
-        // Hours in a TimeSpan wrap at 24, so 90000 s shows as 1h0m0s, with the day dropped.
         TimeSpan ts = new TimeSpan(0, 0, GameSettings.Instance.Data.ClassicGameTime);
         string time = string.Empty;
-        if (ts.Hours > 0)
+        if ((int)ts.TotalHours > 0)
         {
-            time = ts.Hours.ToString() + "h" + ts.Minutes.ToString() + "m" + ts.Seconds + "s";
+            time = ((int)ts.TotalHours).ToString() + "h" + ts.Minutes.ToString() + "m" + ts.Seconds + "s";
         }
-        if (ts.Hours == 0 && ts.Minutes > 0)
+        if ((int)ts.TotalHours == 0 && ts.Minutes > 0)
         {
             time = ts.Minutes.ToString() + "m" + ts.Seconds + "s";
         }
-        if (ts.Hours == 0 && ts.Minutes == 0)
+        if ((int)ts.TotalHours == 0 && ts.Minutes == 0)
         {
             time = ts.Seconds + "s";
         }

@@ -569,6 +569,7 @@ public class GamePanel : UIBase
     {
         // Undo the pitch build-up from LevelUp so the next scene starts at normal pitch.
         MonoSingleton<AudioManager>.Instance().Pitch = 1f;
+        BossTimer.Cancel();
     }
    
 }

@@ -138,7 +138,11 @@ public class ClassicFlowTests : ClassicGame
         Assert.Equal(GameManager.GameState.GameRunning, Gm.GameStatu);
         Assert.Equal(1f, Time.timeScale);
 
-        Engine.Frame();
+        // The old game's boss countdown ends with its panel; the new game is armed after its own 30 s.
+        Play(29.9f);
+        Assert.False(Gm.BossModle);
+        Play(0.2f);
+        Assert.True(Gm.BossModle);
         MainScene.Current.Panel.OnPauseClick();
         Singleton<UIManager>.Instance.GetUI<PausePanel>().OnRetrunClick();
         Engine.Run(0.1f);

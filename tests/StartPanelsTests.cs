@@ -77,7 +77,7 @@ public class StartPanelsTests : Game
     public void RecordsCheckAndSaveAchievementsAndShowTheFigures()
     {
         GameSettings.DataInfo data = GameSettings.Instance.Data;
-        data.ClassicGameTime = 3 * 3600;
+        data.ClassicGameTime = 25 * 3600 + 61;
         data.HightScore = 1499;
         data.Stars4Amount = 4;
         data.Stars5Amount = 5;
@@ -91,7 +91,7 @@ public class StartPanelsTests : Game
         DataPanel panel = Singleton<UIManager>.Instance.GetUI<DataPanel>();
         Transform marks = panel.transform.GetChild(1).GetChild(3);
         Text[] text = panel.transform.GetChild(1).GetComponentsInChildren<Text>();
-        Assert.Equal(new[] { "3h0m0s", "1499", "4", "6", "5", "700", "800" },
+        Assert.Equal(new[] { "25h1m1s", "1499", "4", "6", "5", "700", "800" },
             new[] { text[2].text, text[4].text, text[6].text, text[8].text, text[10].text, text[12].text, text[14].text });
         Assert.True(Saved().Achivedata.one && Saved().Achivedata.four);
         Assert.False(Saved().Achivedata.two || Saved().Achivedata.three);
@@ -156,7 +156,10 @@ public class StartPanelsTests : Game
         panel.onBossStart();
         Assert.True(panel.transform.GetChild(4).gameObject.activeSelf);
         Stars(100);
+        // A classic game that reached level 3 leaves it behind; a boss run starts at 0 again.
+        for (int i = 0; i < 3; i++) Singleton<LevelManager>.Instance.LevelUp();
         panel.onBossStart();
+        Assert.Equal(0, Singleton<LevelManager>.Instance.Level);
         Engine.Frame();
         Assert.Equal(new[] { "BossMode" }, loaded);
         Assert.Equal(0, Saved().Data.StarAmount);
