@@ -76,8 +76,14 @@ public static class Scenes
         {
             GameObject label = Add(Add(panel.SettingUI, "Label" + i, typeof(Image)), "Text", typeof(Text), typeof(UIText));
             Set(label.GetComponent<UIText>(), "key", "Chat0" + (6 + i));
+            // A Latin font on the label; the UIText holds the Simplified Chinese font and size.
+            label.GetComponent<Text>().font = new Font { name = "Arial" };
+            label.GetComponent<UIText>().font = new Font { name = "Chinese" };
+            label.GetComponent<UIText>().size = 30;
         }
         panel.DropDownOj = Add(panel.SettingUI, "Dropdown", typeof(Dropdown));
+        // Starts on English, the first launch's language, in InitValue's order.
+        panel.DropDownOj.GetComponent<Dropdown>().value = 2;
         panel.Music = Sprites("music", 2);
         panel.Sound = Sprites("sound", 2);
     }

@@ -61,7 +61,7 @@ public class BossTests : Game
         Assert.False(Saved().BossGuide);
         Assert.True(choose.Guide.activeSelf && !choose.Bt.activeSelf);
         Assert.False(GameObject.Find("StarPanel") != null);
-        Engine.Run(9.1f);
+        Engine.Run(9f);
         Assert.True(choose.Bt.activeSelf);
         choose.onShowbtclick();
         Assert.True(choose.Ban.activeSelf && choose.Panel.activeSelf && Scene.Manager.BG[1].activeSelf);

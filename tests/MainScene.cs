@@ -177,7 +177,8 @@ public class MainScene
         DoubleScore doubleScore = Prefabs.Ball<DoubleScore>();
         FreezeBall freeze = Prefabs.Ball<FreezeBall>();
         FatBall fat = Prefabs.Ball<FatBall>("fatball");
-        FatBallChild mouth = Scenes.Add(fat.gameObject, "Mouth", typeof(FatBallChild), typeof(Animator), typeof(Collider2D)).GetComponent<FatBallChild>();
+        fat.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        FatBallChild mouth = Scenes.Add(fat.gameObject, "Mouth", typeof(FatBallChild), typeof(Animator), typeof(Collider2D), typeof(SpriteRenderer)).GetComponent<FatBallChild>();
         mouth.FreezeBall = freeze;
         mouth.DoubleBall = doubleScore;
         Ball[] balls =

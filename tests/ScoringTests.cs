@@ -10,8 +10,9 @@ public class ScoringTests : ClassicGame
     public void ColourBallsBuildADefenceAndBlockedBlackBallsScoreAndCountCombos()
     {
         StartGame(firstGame: true);
-        GameObject red = Spawn(1);
-        Builder emitter = Scene.Builders.BuilderList1[3].GetComponent<Builder>();
+        // Emitter 0, which the first timed spawns (index 2 or 3) never take.
+        GameObject red = Spawn(1, 0, 0);
+        Builder emitter = Scene.Builders.BuilderList1[0].GetComponent<Builder>();
         Assert.Equal(1, emitter.Statu);
         Touch(red, Scene.Triangles[0].gameObject);
         Assert.False(red.activeSelf);

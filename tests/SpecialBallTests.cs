@@ -64,7 +64,7 @@ public class SpecialBallTests : ClassicGame
         Assert.DoesNotContain(pair[1], Gm.BallList);
 
         Scene.Builders.BossBuilderList[0].GetComponent<Builder>().CreateBall(13);
-        Engine.Run(2.3f);
+        Engine.Run(2.2f);
         DoubleBall carrier = Object.FindObjectOfType<DoubleBall>();
         GameObject[] halves = { carrier.Ball[0], carrier.Ball[1] };
         Assert.Subset(Gm.BallList.ToHashSet(), halves.ToHashSet());
@@ -112,10 +112,20 @@ public class SpecialBallTests : ClassicGame
         GameObject fat = Gm.BallList.First(b => b.tag == "fatball");
         GameObject mouth = fat.transform.GetChild(1).gameObject;
         Engine.Frame();
+        Assert.Equal(0.6f, fat.transform.localScale.x, 4);
         for (int i = 0; i < 8; i++)
         {
             mouth.SendMessage("OnTriggerStay2D", Spawn(0, i % 4, i % 7).GetComponent<Collider2D>());
+            if (i == 1)
+            {
+                // Every second ball plays "out", whose event spits a freeze ball.
+                Assert.Equal(0.7f, fat.transform.localScale.x, 4);
+                Assert.True(mouth.GetComponent<Animator>().GetBool("out"));
+                mouth.SendMessage("Event");
+                Assert.Contains(Gm.BallList, b => b.GetComponent<FreezeBall>() != null && b.transform.position == mouth.transform.position);
+            }
         }
+        Assert.False(mouth.GetComponent<Animator>().GetBool("bomb"));
         Assert.Equal(1f, fat.transform.localScale.x, 4);
         mouth.SendMessage("OnTriggerStay2D", Spawn(1).GetComponent<Collider2D>());
         Assert.True(mouth.GetComponent<Animator>().GetBool("bomb"));

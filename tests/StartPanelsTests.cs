@@ -137,7 +137,7 @@ public class StartPanelsTests : Game
         Assert.False(panel.transform.GetChild(2).GetChild(3).gameObject.activeSelf);
         Assert.Equal("02:05", free.GetChild(1).GetComponent<Text>().text);
         Assert.False(free.GetComponent<Button>().interactable);
-        Engine.Run(1.02f);
+        Engine.Run(1f);
         Assert.Equal("02:04", free.GetChild(1).GetComponent<Text>().text);
 
         // The ad stand-in grants nothing.

@@ -70,9 +70,20 @@ public class StartSceneTests : Game
     {
         StartPanel start = Launch();
         Assert.Equal("Next", ShownTexts(start)[1]);
+        Assert.Equal(2, start.DropDownOj.GetComponent<Dropdown>().value);
+
+        // Simplified Chinese takes the UIText's font and size; another language gets the label's font back.
+        Text label = start.SettingUI.GetComponentInChildren<UIText>().GetComponent<Text>();
+        Font latin = label.font;
+        start.DropDownOj.GetComponent<Dropdown>().value = 0;
+        start.onSelectedChoose();
+        Assert.Equal("Chinese", label.font.name);
+        Assert.Equal(30, label.fontSize);
 
         start.DropDownOj.GetComponent<Dropdown>().value = 4;
         start.onSelectedChoose();
+        Assert.Same(latin, label.font);
+        Assert.Equal(30, label.fontSize);
 
         Assert.Equal(SystemLanguage.Spanish, LanguageMgr.Instance().language);
         Assert.Equal("Spanish", Saved().Language);

@@ -50,12 +50,12 @@ namespace UnityEngine
         {
             frameCount++;
             realTime += seconds;
-            double scaled = seconds * Time.timeScale;
+            double scaled = Exact(seconds) * Exact(Time.timeScale);
             RunStarts();
             fixedClock += scaled;
             while (fixedClock >= Time.fixedDeltaTime - 1e-7)
             {
-                fixedClock -= Time.fixedDeltaTime;
+                fixedClock -= Exact(Time.fixedDeltaTime);
                 Time.deltaTime = Time.fixedDeltaTime;
                 foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
             }
@@ -207,7 +207,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new Invocation { Target = target, Method = method, Due = clock + time });
+            invokes.Add(new Invocation { Target = target, Method = method, Due = clock + Exact(time) });
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -233,14 +233,17 @@ namespace UnityEngine
             c.ResumeFrame = frameCount + 1;
             c.ResumeAt = 0;
             c.Until = null;
-            if (y is WaitForSeconds) c.ResumeAt = clock + ((WaitForSeconds)y).Seconds;
+            if (y is WaitForSeconds) c.ResumeAt = clock + Exact(((WaitForSeconds)y).Seconds);
             if (y is WaitUntil) c.Until = ((WaitUntil)y).Predicate;
         }
 
         internal static void ScheduleDestroy(Object obj, float t)
         {
-            destroys.Add(new KeyValuePair<Object, double>(obj, clock + t));
+            destroys.Add(new KeyValuePair<Object, double>(obj, clock + Exact(t)));
         }
+
+        // A float time as the decimal it was written as (0.02f is 0.02), so frame lengths add up to a wait exactly.
+        private static double Exact(float t) { return (double)(decimal)t; }
 
         // OnDisable then OnDestroy, children too, as at the end of a frame.
         internal static void DestroyNow(Object obj)
