@@ -114,16 +114,17 @@ public class DataPanel : UIBase {
         // Text children.
         Text[] text = transform.GetChild(1).GetComponentsInChildren<Text>();
         TimeSpan ts = new TimeSpan(0, 0, GameSettings.Instance.Data.ClassicGameTime);
+        int hours = (int)ts.TotalHours;
         string time = string.Empty;
-        if ((int)ts.TotalHours > 0)
+        if (hours > 0)
         {
-            time = ((int)ts.TotalHours).ToString() + "h" + ts.Minutes.ToString() + "m" + ts.Seconds + "s";
+            time = hours.ToString() + "h" + ts.Minutes.ToString() + "m" + ts.Seconds + "s";
         }
-        if ((int)ts.TotalHours == 0 && ts.Minutes > 0)
+        if (hours == 0 && ts.Minutes > 0)
         {
             time = ts.Minutes.ToString() + "m" + ts.Seconds + "s";
         }
-        if ((int)ts.TotalHours == 0 && ts.Minutes == 0)
+        if (hours == 0 && ts.Minutes == 0)
         {
             time = ts.Seconds + "s";
         }

@@ -53,7 +53,7 @@ namespace UnityEngine
             double scaled = Exact(seconds) * Exact(Time.timeScale);
             RunStarts();
             fixedClock += scaled;
-            while (fixedClock >= Time.fixedDeltaTime - 1e-7)
+            while (fixedClock >= Exact(Time.fixedDeltaTime) - 1e-7)
             {
                 fixedClock -= Exact(Time.fixedDeltaTime);
                 Time.deltaTime = Time.fixedDeltaTime;
