@@ -34,7 +34,7 @@ using UnityEngine;
     private Timer FTimer;//<攻击间隔时间
     private Vector3 aiex;
     public ArmState Statu;
-    void Start()
+    void OnEnable()
     {
         counter = 0;
         // Touching the TimeCenter instance ensures it exists before a Timer is created.

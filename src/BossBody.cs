@@ -13,7 +13,7 @@ using UnityEngine;
     public bool ishorizontal = true;
     private Timer timer;
     public int Counter ;
-    void Start()
+    void OnEnable()
     {
         MonoSingleton<TimeCenter>.Instance();
         Counter = 0;

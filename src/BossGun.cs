@@ -10,8 +10,8 @@ public class BossGun : MonoBehaviour
     public Timer timer;
     public GunBullet b;
     public BossLaser Laser;
-    // Start is called before the first frame update
-    void Start()
+    // Each activation arms a new timer, since OnDisable drops the old one.
+    void OnEnable()
     {
         TimeCenter Tc = TimeCenter.Instance();
         // First shot comes 2 to 6 seconds after start, using the float overload of Random.Range.
@@ -143,8 +143,8 @@ public class BossGun : MonoBehaviour
     private void OnDisable()
     {
 
-        // Cancels the timer so a disabled gun stops firing; Start must run again before the next
-        // use.
+        // Cancels the timer so a disabled gun stops firing; OnEnable makes a new one on the next
+        // activation.
         timer.Cancel();
         timer = null;
     }

@@ -9,8 +9,8 @@ using UnityEngine;
     public int counter;
     public GameObject effect;
     public GameObject PosTarget;
-	// Use this for initialization
-	void Start () {
+	// Runs on each spawn, so a laser reused from the pool starts afresh.
+	void OnEnable () {
         // Both line ends start at the spawn point so no stale segment is drawn on the first frame.
         MoveFlag = true;
         Rotationflag = true;

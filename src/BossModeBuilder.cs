@@ -20,12 +20,13 @@ public class BossModeBuilder : MonoBehaviour
         if (flag)
         {
             BossModeBall a = ball[index].Spawn(transform.position);
-            // flag marks a remix spawn, which adds a tiny speed bump.
-            a.speed += 0.001f;
+            // flag marks a remix spawn, a tiny bump over the prefab's speed; a pooled ball is set
+            // back to that speed either way.
+            a.speed = ball[index].speed + 0.001f;
         }
         else
         {
-            ball[index].Spawn(transform.position);
+            ball[index].Spawn(transform.position).speed = ball[index].speed;
         }
         
     }

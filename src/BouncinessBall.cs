@@ -10,12 +10,12 @@ public class BouncinessBall : MonoBehaviour
         
     }
 
-    // Update is called once per frame
-    private void Update()
+    // FixedUpdate is called once per physics step
+    private void FixedUpdate()
     {
         // Pulls toward the origin. The vector (-x,-y) already has length d, and multiplying by d
         // again gives a force of d²·1.2. At (3,4), d=5, so the force is 30. It is reapplied every
-        // rendered frame.
+        // physics step.
         GetComponent<Rigidbody2D>().AddForce(new Vector2(-transform.position.x,-transform.position.y) * Vector3.Distance(Vector3.zero, transform.position) * 1.2f);
     }
 

@@ -162,7 +162,7 @@ public class BuilderController : MonoBehaviour {
         // shield ball (2 + i) takes the place of this spawn and the loop stops.
         for(int i = 0; i < 2; ++i)
         {
-            if (Shield[i].isRed == 1)
+            if (Shield[i].isRed == 0)
             {
                 if(Singleton<LevelManager>.Instance.Level > 1)
                     Shield[i].Counter++;
@@ -195,7 +195,7 @@ public class BuilderController : MonoBehaviour {
         ChoseBuilder( 0, ref quadrant, ref index);
         for (int i = 0; i < 2; ++i)
         {
-            if (Shield[i].isRed == 0)
+            if (Shield[i].isRed == 1)
             {
                 if (Singleton<LevelManager>.Instance.Level > 1)
                     Shield[i].Counter++;
@@ -750,6 +750,7 @@ public class BuilderController : MonoBehaviour {
         DoubleTimer.Cancel();
         EyeTimer.Cancel();
         RotationTimer.Cancel();
+        ClockTimer.Cancel();
 
         YellowBallTimer = null;
         RedBallTimer = null;

@@ -32,6 +32,7 @@ public class Controller : MonoBehaviour,IPointerUpHandler,IPointerDownHandler
     //速度下降变量与速度
     private float endtime;
     private float mMoveSpeed = 1;
+    private float mRightMoveSpeed = 1;
     //是否按下
     private bool PointerDownFlag;
     //是否远离圆心
@@ -172,7 +173,7 @@ public class Controller : MonoBehaviour,IPointerUpHandler,IPointerDownHandler
         float targetfillamount1 = leftspeed / LevelManager.Instance.MaxSpeed;
         float targetfillamount2 = rightspeed / LevelManager.Instance.MaxSpeed;
         LeftBar.fillAmount = Mathf.SmoothDamp(LeftBar.fillAmount, targetfillamount1, ref mMoveSpeed, SMOOTH_TIME);
-        RightBar.fillAmount = Mathf.SmoothDamp(RightBar.fillAmount, targetfillamount2, ref mMoveSpeed, SMOOTH_TIME);
+        RightBar.fillAmount = Mathf.SmoothDamp(RightBar.fillAmount, targetfillamount2, ref mRightMoveSpeed, SMOOTH_TIME);
     }
 
     /// <summary>

@@ -29,8 +29,8 @@ public class FinalDot : MonoBehaviour
         }
     }
 
-    // Start is called before the first frame update
-    public void Start()
+    // Each activation restarts the sequence, since OnDisable drops the timer.
+    public void OnEnable()
     {
        index = 0;
        // time must have at least one entry, or indexing throws.

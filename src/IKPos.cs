@@ -11,7 +11,7 @@ public class IKPos:MonoBehaviour
    public bool isdeceptive;
     private Timer timer;
     private bool Ready;
-    public void Start()
+    public void OnEnable()
     {
        
         if (isdeceptive)

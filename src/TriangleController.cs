@@ -203,6 +203,7 @@ public class TriangleController : MonoBehaviour
     /// </summary>
     public void Resume()
     {
+        CancelInvoke("SetActive");
         isActive = true;
         isShield = false;
         transform.tag = "triangle";

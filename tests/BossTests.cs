@@ -159,7 +159,11 @@ public class BossTests : Game
         Boss().SendMessage("CreatBounc");
         BouncinessBall bounce = Object.FindObjectOfType<BouncinessBall>();
         Engine.Frame();
-        Assert.True(bounce.GetComponent<Rigidbody2D>().totalForce.x < 0);
+        Vector2 pull = bounce.GetComponent<Rigidbody2D>().totalForce;
+        Assert.True(pull.x < 0);
+        // Two frames in one physics step pull once.
+        Engine.Run(0.02f, 0.01f);
+        Assert.Equal(2 * pull.x, bounce.GetComponent<Rigidbody2D>().totalForce.x, 3);
         BossModeBall ball = Object.FindObjectsOfType<NormalBall>().First(b => b.tag == "blackball");
         bounce.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
         Assert.False(ball.gameObject.activeSelf);
@@ -215,6 +219,26 @@ public class BossTests : Game
 
         // The deceptive target picks arms to feint with.
         RunUntil(() => Scene.Arms.Any(a => a.Statu == BossArm.ArmState.deceptive), 12f);
+
+        // A laser reused from the pool starts afresh, at full speed with its spark hidden.
+        Scene.Gun.SendMessage("LaserCreate");
+        BossLaser laser = Object.FindObjectOfType<BossLaser>();
+        Engine.Frame();
+        laser.SendMessage("OnTriggerEnter2D", Scene.Defences[0].GetComponent<Collider2D>());
+        Scene.Gun.SendMessage("LaserDestroy");
+        Scene.Gun.SendMessage("LaserCreate");
+        Assert.Same(laser, Object.FindObjectOfType<BossLaser>());
+        Vector3 from = laser.transform.position;
+        Engine.Frame();
+        Assert.Equal(0.175f, Vector3.Distance(from, laser.transform.position), 3);
+        Assert.False(laser.effect.activeSelf);
+
+        // Switched off and on again, the gun and the arms arm new timers.
+        Scene.Final.SetActive(false);
+        Scene.Final.SetActive(true);
+        int attacks = Scene.Body.Counter;
+        RunUntil(() => Scene.Body.Counter > attacks, 7f);
+        Scene.Final.SetActive(false);
     }
 
     [Fact]

@@ -77,7 +77,7 @@ public class ClassicFlowTests : ClassicGame
         Assert.Equal((int)Builder.State.Free, emitter.Statu);
         Assert.Equal(0, emitter.counter);
 
-        // A level above 1 counts red spawns towards a shield ball, then the special timers start.
+        // A level above 1 counts yellow spawns towards a shield ball, then the special timers start.
         RunUntil(() => Gm.BallList.Any(b => b.GetComponent<ShieldBall>() != null), 20f);
         RunUntil(() => Gm.BallList.Any(b => b.GetComponent<BlackSpeedBall>() != null), 13f);
         Assert.All(Gm.BallList, b => Assert.True(b.activeInHierarchy));
