@@ -197,13 +197,14 @@ public class StartPanelsTests : Game
     [Fact]
     public void StarsShopShowsTheAdCountdownAndAddsOnlyWhatTheStoreConfirms()
     {
-        GameSettings.Instance.AdTime = StarPanel.GetStamp() + 61;
         Stars(5);
         Launch();
         StarPanel shop = GameObject.Find("StarPanel").GetComponent<StarPanel>();
         Transform box = shop.transform.GetChild(0).GetChild(0);
         Assert.Equal("5", StarCount());
 
+        // Set just before the click, so the wall clock has no time to pass a second.
+        GameSettings.Instance.AdTime = StarPanel.GetStamp() + 61;
         shop.onAddStarClick();
         Assert.True(shop.Pay.activeSelf);
         Assert.Equal("01:01", box.GetChild(2).GetComponent<Text>().text);
