@@ -14,7 +14,7 @@ public class BossCircle : MonoBehaviour
     {
         get
         {
-            return System.IO.Path.Combine(Application.persistentDataPath, "Game-settings.json"); ;
+            return Path.Combine(Application.persistentDataPath, "Game-settings.json");
         }
     }
     private void OnTriggerEnter2D(Collider2D collision)

@@ -13,7 +13,7 @@ public class BossGun : MonoBehaviour
     // Each activation arms a new timer, since OnDisable drops the old one.
     void OnEnable()
     {
-        TimeCenter Tc = TimeCenter.Instance();
+        TimeCenter.Instance();
         // First shot comes 2 to 6 seconds after start, using the float overload of Random.Range.
         timer = new Timer(Random.Range(2, 6f));
         timer.OnEnd = onTimerEnd;
@@ -128,7 +128,7 @@ public class BossGun : MonoBehaviour
         // child 5.
         var laser = Laser.Spawn(transform.GetChild(3).position);
         laser.PosTarget = transform.GetChild(3).gameObject;
-        laser.gameObject.transform.parent = transform;
+        laser.transform.parent = transform;
        
     }
     private void LaserDestroy()

@@ -171,9 +171,9 @@ public class BuilderController : MonoBehaviour {
                     Shield[i].Counter = 0;
                     // Int Random.Range(0, 1) always returns 0, so after its first shield a slot
                     // counts on yellow spawns from then on.
-                    Shield[i].isRed = (int)Random.Range(0, 1);
+                    Shield[i].isRed = Random.Range(0, 1);
                     // Slot 0 gets a Max of 3; slot 1 gets 7..13.
-                    Shield[i].Max = (int)Random.Range(3 + i * 4, 4 + i * 10);
+                    Shield[i].Max = Random.Range(3 + i * 4, 4 + i * 10);
                     BuilderList[quadrant][index].GetComponent<Builder>().CreateBall(2 + i);
                     flag = false;
                     break;
@@ -202,8 +202,8 @@ public class BuilderController : MonoBehaviour {
                 if (Shield[i].Counter >= Shield[i].Max)
                 {
                     Shield[i].Counter = 0;
-                    Shield[i].isRed = (int)Random.Range(0, 1);
-                    Shield[i].Max = (int)Random.Range(3 + i * 4, 4 + i * 10);
+                    Shield[i].isRed = Random.Range(0, 1);
+                    Shield[i].Max = Random.Range(3 + i * 4, 4 + i * 10);
                     BuilderList[quadrant][index].GetComponent<Builder>().CreateBall(2 + i);
                     flag = false;
                     break;
@@ -388,7 +388,7 @@ public class BuilderController : MonoBehaviour {
         {
             // Advances 2 or 3 positions around the 12 boss emitters, wrapping, e.g. 10 + 3 = 13
             // becomes 1.
-            BossIndex += (int)Random.Range(2, 4);
+            BossIndex += Random.Range(2, 4);
             if (BossIndex > 11)
                 BossIndex -= 12;
             BossBuilderList[BossIndex].GetComponent<Builder>().CreateBall(13);

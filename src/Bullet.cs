@@ -24,7 +24,7 @@ public class Bullet : MonoBehaviour {
     {
         if(collision.tag == "blackball")
         {
-            GameObject explosion1 = Instantiate(effects, transform.position, transform.rotation) as GameObject;
+            GameObject explosion1 = Instantiate(effects, transform.position, transform.rotation);
             Destroy(explosion1, 0.5f);
             MonoSingleton<GameManager>.Instance().BulletList.Remove(this);
             this.gameObject.Recycle();

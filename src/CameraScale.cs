@@ -21,7 +21,7 @@ public class CameraScale : MonoBehaviour
             NewHeight = DefaultHeight;
         }
         Camera camera = GetComponent<Camera>();
-        float FOV = Convert.ToSingle(NewHeight / (float)DefaultHeight);
+        float FOV = NewHeight / (float)DefaultHeight;
         camera.fieldOfView = camera.fieldOfView * FOV;
     }
 }

@@ -36,7 +36,7 @@ public class CircleController : MonoBehaviour {
                 if (GameSettings.Instance.Data.Item1)
                 {
                     GameSettings.Instance.Data.Item1 = false;
-                    Gp.GetComponent<GamePanel>().MainShield.SetActive(false);
+                    Gp.MainShield.SetActive(false);
                 }
                 else
                 {

@@ -83,7 +83,7 @@ public class DefController : MonoBehaviour
     private void OnDisable()
     {
         // Restores DefSprite in white at about 0.71 alpha.
-        Def.gameObject.GetComponent<SpriteRenderer>().sprite = DefSprite;
-        Def.gameObject.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.7058824f);
+        Def.GetComponent<SpriteRenderer>().sprite = DefSprite;
+        Def.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0.7058824f);
     }
 }

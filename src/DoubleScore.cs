@@ -30,7 +30,7 @@ public class DoubleScore : Ball
     }
     private void OnDoubleSocre()
     {
-        DoublePanel double_panel = (DoublePanel)Singleton<UIManager>.Instance.GetUI<DoublePanel>();
+        DoublePanel double_panel = Singleton<UIManager>.Instance.GetUI<DoublePanel>();
         // If the panel is already showing, its bar and timers restart instead of opening it again.
         if (double_panel.isActiveAndEnabled)
         {

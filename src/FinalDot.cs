@@ -24,7 +24,7 @@ public class FinalDot : MonoBehaviour
         get
         {
 
-            return System.IO.Path.Combine(Application.persistentDataPath, "Game-settings.json"); ;
+            return Path.Combine(Application.persistentDataPath, "Game-settings.json");
 
         }
     }

@@ -30,7 +30,7 @@ public class FreezeBall : Ball
             sc.GetComponent<Animator>().SetInteger("score", 2 * Multiple);
             Destroy(sc, 1f);
             GameManager.Instance().Score = 2 * Multiple;
-            FreezePanel freeze_panel = (FreezePanel)Singleton<UIManager>.Instance.GetUI<FreezePanel>();
+            FreezePanel freeze_panel = Singleton<UIManager>.Instance.GetUI<FreezePanel>();
             freeze_panel.Appear();
             GameObject.Find("Main Camera").GetComponent<Animator>().SetTrigger(Shake[Random.Range(0, 2)]);
             GameObject.Find("emoji").GetComponent<Animator>().SetTrigger("dizzy");
@@ -44,7 +44,7 @@ public class FreezeBall : Ball
             sc.GetComponent<Animator>().SetInteger("score", 2 * Multiple);
             Destroy(sc, 1);
             GameManager.Instance().Score = 2 * Multiple;
-            FreezePanel freeze_panel = (FreezePanel)Singleton<UIManager>.Instance.GetUI<FreezePanel>();
+            FreezePanel freeze_panel = Singleton<UIManager>.Instance.GetUI<FreezePanel>();
             freeze_panel.Appear();
             GameObject.Find("Main Camera").GetComponent<Animator>().SetTrigger(Shake[Random.Range(0, 2)]);
             GameObject.Find("emoji").GetComponent<Animator>().SetTrigger("dizzy");
@@ -52,7 +52,7 @@ public class FreezeBall : Ball
         // An active triangle freezes the player without scoring or bursting the ball.
         if(collision.tag == "triangle" && collision.GetComponent<TriangleController>().isActive)
         {
-            FreezePanel freeze_panel = (FreezePanel)Singleton<UIManager>.Instance.GetUI<FreezePanel>();
+            FreezePanel freeze_panel = Singleton<UIManager>.Instance.GetUI<FreezePanel>();
             freeze_panel.Appear();
             GameObject.Find("Main Camera").GetComponent<Animator>().SetTrigger(Shake[Random.Range(0, 2)]);
             GameObject.Find("emoji").GetComponent<Animator>().SetTrigger("dizzy");

@@ -109,12 +109,12 @@ public class GamePanel : UIBase
     private void Warmup()
     {
         Level.GetComponent<Text>().text = "Warm up";
-        Level.GetComponent<Text>().gameObject.GetComponent<Animation>().Play();
+        Level.GetComponent<Animation>().Play();
     }
     private void Starttip()
     {
         Level.GetComponent<Text>().text ="ReeVoo!";
-        Level.GetComponent<Text>().gameObject.GetComponent<Animation>().Play();
+        Level.GetComponent<Animation>().Play();
     }
     public override void OnUpdate()
     {

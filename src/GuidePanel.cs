@@ -77,13 +77,13 @@ public class GuidePanel : MonoBehaviour {
         string strTemp = string.Empty;
         for (int i = 0; i < str.Length; i++)
         {
-            if (!(str[i] == (chr1)))
+            if (str[i] != chr1)
             {
-                strTemp = strTemp + (str[i]);
+                strTemp += str[i];
             }
             else
             {
-                strTemp = strTemp + (chr2);
+                strTemp += chr2;
             }
         }
         return strTemp;
@@ -113,7 +113,7 @@ public class GuidePanel : MonoBehaviour {
         // Types one character every 0.02 seconds, so a 50-character line takes about one second.
         StartCoroutine(ShowText(str.Length));
     }
-    private System.Collections.IEnumerator ShowText(int strLength)
+    private IEnumerator ShowText(int strLength)
     {
         for (int i = 0; i < strLength; i++)
         {

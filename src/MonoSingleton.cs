@@ -12,14 +12,14 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 	/// </summary>
 	public static T Instance()
 	{
-		if (MonoSingleton<T>.instance == null)
+		if (instance == null)
 		{
-			MonoSingleton<T>.instance = UnityEngine.Object.FindObjectOfType<T>();
+			instance = UnityEngine.Object.FindObjectOfType<T>();
 			if (UnityEngine.Object.FindObjectsOfType<T>().Length > 1)
 			{
-				return MonoSingleton<T>.instance;
+				return instance;
 			}
-			if (MonoSingleton<T>.instance == null)
+			if (instance == null)
 			{
 				string name = typeof(T).Name;
 				GameObject gameObject = GameObject.Find(name);
@@ -27,22 +27,22 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 				{
 					gameObject = new GameObject(name);
 				}
-				MonoSingleton<T>.instance = gameObject.AddComponent<T>();
+				instance = gameObject.AddComponent<T>();
 				UnityEngine.Object.DontDestroyOnLoad(gameObject);
 			}
 			else
 			{
-				Debug.Log("Already exist: " + MonoSingleton<T>.instance.name);
+				Debug.Log("Already exist: " + instance.name);
 			}
 		}
-		return MonoSingleton<T>.instance;
+		return instance;
 	}
 
 	protected virtual void OnDestroy()
 	{
 		// Clearing the reference makes the next Instance call search again. Overrides must call
 		// the base.
-		MonoSingleton<T>.instance = (T)null;
+		instance = null;
 	}
 
 }

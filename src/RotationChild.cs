@@ -11,7 +11,7 @@ public class RotationChild : Ball
     /// </summary>
     protected override void OnEnable()
     {
-        ParentTran = transform.parent.transform;
+        ParentTran = transform.parent;
         Ballfunc = BallFunction.BLACKROTATION;
         gameObject.tag = "blackball";
     }

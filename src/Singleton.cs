@@ -9,19 +9,19 @@ public abstract class Singleton<T> where T : class, new()
 	{
 		get
 		{
-			if (Singleton<T>._Instance == null)
+			if (_Instance == null)
 			{
 				// Created lazily. After Destroy, the next access builds a fresh object with
 				// constructor defaults.
-				Singleton<T>._Instance = Activator.CreateInstance<T>();
+				_Instance = Activator.CreateInstance<T>();
 			}
-			return Singleton<T>._Instance;
+			return _Instance;
 		}
 	}
 
 	public static void Destroy()
 	{
-		Singleton<T>._Instance = (T)((object)null);
+		_Instance = null;
 	}
 
 }
