@@ -74,7 +74,7 @@ public abstract class Ball : MonoBehaviour
         }
         if (Ballfunc == BallFunction.BLACK)
         {
-            MonoSingleton<AudioManager>.Instance().PlaySound(15);
+            MonoSingleton<AudioManager>.Instance().PlaySound((int)GameGlobalVariable.SoundEffect.enemyBomb);
         }
         if (Ballfunc == BallFunction.BLACKSPEEDUP)
         {
@@ -82,7 +82,7 @@ public abstract class Ball : MonoBehaviour
         }
         if (Ballfunc == BallFunction.BLACKCLOUD)
         {
-            MonoSingleton<AudioManager>.Instance().PlaySound(17);
+            MonoSingleton<AudioManager>.Instance().PlaySound((int)GameGlobalVariable.SoundEffect.volatilization);
         }
         if (Ballfunc == BallFunction.BLACKSTRENGTH)
         {

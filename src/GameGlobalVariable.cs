@@ -1,7 +1,7 @@
 public static class GameGlobalVariable
 {
     /// <summary>
-    /// Boss-mode sound ids; each value is the AudioManager id of that clip.
+    /// Sound-effect ids; each value is the AudioManager id of that clip.
     /// </summary>
     public enum SoundEffect
     {

@@ -387,7 +387,7 @@ public class GamePanel : UIBase
         {
             BG_Partical.SetActive(false);
             BG_Partical_Boss.SetActive(true);
-            MonoSingleton<AudioManager>.Instance().PlayMusic(3,true);
+            MonoSingleton<AudioManager>.Instance().PlayMusic((int)Music.bossBgm,true);
             Skin[SkinIndex].SetActive(false);
             Skin[5].SetActive(true);
              BuilderController.SendMessage("OnBossModel");

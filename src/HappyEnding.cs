@@ -48,7 +48,7 @@ public class HappyEnding : UIBase
     //打开宝箱
     public void onClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         GetComponent<Animator>().SetTrigger("2");
 
     }

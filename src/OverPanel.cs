@@ -193,7 +193,7 @@ public class OverPanel : UIBase
     //返回任务界面
     public void OnHomeClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         MonoSingleton<GameManager>.Instance().OnGameIdle();
         Singleton<UIManager>.Instance.Clear();
         SceneManager.LoadScene("StartScene");
@@ -201,7 +201,7 @@ public class OverPanel : UIBase
     //重置场景
     public void onReStartClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         MonoSingleton<AudioManager>.Instance().PlayMusic(1, true);
         Singleton<UIManager>.Instance.Clear();
         SceneManager.LoadScene("Main");

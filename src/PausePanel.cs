@@ -53,7 +53,7 @@ public class PausePanel : UIBase
     //继续游戏
      public void OnStartClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         var panle = Singleton<UIManager>.Instance.GetUI<PausePanel>();
         panle.DisAppear();
         MonoSingleton<GameManager>.Instance().OnGameResume();      
@@ -65,7 +65,7 @@ public class PausePanel : UIBase
         // requested.
         GameSettings.Instance.Data.Item0 = false;
         GameSettings.Instance.Data.Item1 = false;
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         // Resume before going idle so the game leaves the paused state before returning home.
         MonoSingleton<GameManager>.Instance().OnGameResume();
         MonoSingleton<GameManager>.Instance().OnGameIdle();
@@ -76,7 +76,7 @@ public class PausePanel : UIBase
     //重置游戏
     public void onReStartClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         // Resume before restarting so the game is not still paused when the scene reloads.
         MonoSingleton<GameManager>.Instance().OnGameResume();
         Singleton<UIManager>.Instance. Clear();

@@ -106,7 +106,7 @@ public class SkinPanel : UIBase
                 Choose.transform.GetChild(3).GetComponent<Image>().enabled = true;
                 Choose.transform.GetChild(3).GetChild(0).gameObject.SetActive(true);
                 Choose.transform.GetChild(3).GetComponent<Button>().interactable = true;
-                Choose.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(delegate { AudioManager.Instance().PlaySound(10); onUnlockClick(index); });
+                Choose.transform.GetChild(3).GetComponent<Button>().onClick.AddListener(delegate { AudioManager.Instance().PlaySound((int)Audio.btn); onUnlockClick(index); });
             }
             else
             {
@@ -143,7 +143,7 @@ public class SkinPanel : UIBase
                 Choose.transform.GetChild(4).GetComponent<Image>().enabled = true;
                 Choose.transform.GetChild(4).GetComponent<Button>().interactable = true;
                 Choose.transform.GetChild(6).gameObject.SetActive(false);
-                Choose.transform.GetChild(4).GetComponent<Button>().onClick.AddListener(delegate { AudioManager.Instance().PlaySound(10); onSelectedCat(index); });
+                Choose.transform.GetChild(4).GetComponent<Button>().onClick.AddListener(delegate { AudioManager.Instance().PlaySound((int)Audio.btn); onSelectedCat(index); });
             }
         }
         Choose.SetActive(true);
@@ -212,7 +212,7 @@ public class SkinPanel : UIBase
 
     public void onDarkToggle()
     {
-        AudioManager.Instance().PlaySound(10);
+        AudioManager.Instance().PlaySound((int)Audio.btn);
         if (GameSettings.Instance.isDark == false)
         {
             transform.GetChild(1).GetComponent<Image>().sprite = LightBt[1];
@@ -231,7 +231,7 @@ public class SkinPanel : UIBase
 
     public void onBack()
     {
-        AudioManager.Instance().PlaySound(10);
+        AudioManager.Instance().PlaySound((int)Audio.btn);
         DisAppear();
     }
 }

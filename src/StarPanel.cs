@@ -56,7 +56,7 @@ public class StarPanel : MonoBehaviour {
 
     public void onAddsClick()
     {
-        AudioManager.Instance().PlaySound(10);
+        AudioManager.Instance().PlaySound((int)Audio.btn);
         AudioManager.Instance().StopMusic();
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");

@@ -103,7 +103,7 @@ public class StartPanel : UIBase
     //按下设置按钮
     public void onClickSetting()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         MainUI.GetComponent<Animator>().SetTrigger("out");
         SettingUI.GetComponent<Animator>().SetTrigger("in");
         // The balls are hidden while the settings view animates in and shown again in
@@ -114,7 +114,7 @@ public class StartPanel : UIBase
     //设置界面下返回
     public void onSettingBack()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         // The balls are re-enabled before the views swap back, so they are visible as the main
         // view returns.
         Balls.SetActive(true);
@@ -135,7 +135,7 @@ public class StartPanel : UIBase
     /// </summary>
     public void onGuideClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         // The state is set after LoadScene is called. LoadScene only completes on a later frame,
         // so GameManager holds GameGuide by the time the help scene starts.
         SceneManager.LoadScene("help");
@@ -145,7 +145,7 @@ public class StartPanel : UIBase
     //按下音乐开关按钮
     public void OnMusicClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         // This toggles between exactly 0 and 1. A volume between them is treated as off, so the
         // first press turns it fully on.
         if (MonoSingleton<AudioManager>.Instance().musicVolume == 1.0f)
@@ -163,7 +163,7 @@ public class StartPanel : UIBase
     //按下声音开关按钮
     public void OnSoundClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         if (MonoSingleton<AudioManager>.Instance().soundVolume == 1.0f)
         {
             MonoSingleton<AudioManager>.Instance().ChangeSoundVolume(0.0f);
@@ -179,7 +179,7 @@ public class StartPanel : UIBase
     //按下评论按钮
     public void onCommet()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
     }
 
     public void onSelectedChoose()
@@ -239,7 +239,7 @@ public class StartPanel : UIBase
     //语言设置界面点击图片
     public void onChangeClick()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
     }
 
     //初始化设置的语言
@@ -293,7 +293,7 @@ public class StartPanel : UIBase
 
     public void onList()
     {
-        MonoSingleton<AudioManager>.Instance().PlaySound(10);
+        MonoSingleton<AudioManager>.Instance().PlaySound((int)Audio.btn);
         nList.SetActive(true);
     }
 
