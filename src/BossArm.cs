@@ -32,7 +32,7 @@ using UnityEngine;
     private Vector3 Torwards;
     private Vector3 Back;
     private Timer FTimer;//<攻击间隔时间
-    private Vector3 aiex;
+    private Vector3 axis;
     public ArmState Statu;
     void OnEnable()
     {
@@ -47,11 +47,11 @@ using UnityEngine;
         FTimer.Start();
         if (RotationTowards)
         {
-            aiex = new Vector3(0, 0, 1);
+            axis = new Vector3(0, 0, 1);
         }
         else
         {
-            aiex = new Vector3(0, 0, -1);
+            axis = new Vector3(0, 0, -1);
         }
     }
     void FixedUpdate()
@@ -61,13 +61,13 @@ using UnityEngine;
         if (isTowards)
         {
             IK.transform.position = Vector2.MoveTowards(IK.transform.position, Torwards, Singleton<LevelManager>.Instance.ArmSpeed);
-            Bone.transform.RotateAround(Bone.transform.position, -aiex, Singleton<LevelManager>.Instance.ArmRespeed);
+            Bone.transform.RotateAround(Bone.transform.position, -axis, Singleton<LevelManager>.Instance.ArmRespeed);
 
         }
         if (isBack)
         {
             IK.transform.position = Vector2.MoveTowards(IK.transform.position, Back, Singleton<LevelManager>.Instance.ArmSpeed);
-            Bone.transform.RotateAround(Bone.transform.position, aiex, Singleton<LevelManager>.Instance.ArmRespeed);
+            Bone.transform.RotateAround(Bone.transform.position, axis, Singleton<LevelManager>.Instance.ArmRespeed);
             // Exact comparison works since MoveTowards lands on Back exactly.
             if (IK.transform.position == Back)
             {
@@ -93,14 +93,14 @@ using UnityEngine;
         // Enabling Area starts an attack check; onArmAttack receives the target.
         Area.SetActive(true);
     }
-    public void onArmAttack(GameObject oj)
+    public void onArmAttack(GameObject target)
     {
         if (Statu==ArmState.idle)
         {
             Statu= ArmState.attack;
             IK.GetComponentInChildren<Animator>().SetTrigger("1");
             Hand.GetComponent<Animator>().SetTrigger("1");
-            IKpos = oj;
+            IKpos = target;
             Torwards = IKpos.transform.position;
         }
         else

@@ -15,13 +15,13 @@ using UnityEngine.UI;
     }
     public void OnEnable()
     {
-        int e = 0;
+        int stars = 0;
         // BossLevel selects the reward; any other value grants no stars but still saves.
         switch (GameObject.Find("BuilderList").GetComponent<BuilderManager>().BossLevel)
         {
             case 1:
                 GetComponentInChildren<Text>().text = "300";
-                e = 300;
+                stars = 300;
                 // Marks this boss as cleared.
                 GameSettings.Instance.Data.BossLevel1 = 100;
                 // Unlock only advances when this boss is the furthest one cleared, so replays add
@@ -39,7 +39,7 @@ using UnityEngine.UI;
                 break;
             case 2:
                 GetComponentInChildren<Text>().text = "500";
-                e = 500;
+                stars = 500;
                 GameSettings.Instance.Data.BossLevel2 = 100;
                 if (GameSettings.Instance.BossUnLocked == 1)
                 {
@@ -48,7 +48,7 @@ using UnityEngine.UI;
                 break;
             case 3:
                 GetComponentInChildren<Text>().text = "800";
-                e = 800;
+                stars = 800;
                 GameSettings.Instance.Data.BossLevel3 = 100;
                 if (GameSettings.Instance.BossUnLocked == 2)
                 {
@@ -61,7 +61,7 @@ using UnityEngine.UI;
                 break;
             case 4:
                 GetComponentInChildren<Text>().text = "800";
-                e = 800;
+                stars = 800;
                 if (GameSettings.Instance.BossUnLocked == 3)
                 {
                     GameSettings.Instance.BossUnLocked += 1;
@@ -70,14 +70,14 @@ using UnityEngine.UI;
                 break;
             case 5:
                 GetComponentInChildren<Text>().text = "1000";
-                e = 1000;
+                stars = 1000;
                 GameSettings.Instance.Data.BossLevel5 = 100;
                 break;
         }
         MonoSingleton<AudioManager>.Instance().PlaySound((int)GameGlobalVariable.SoundEffect.BossBonus);
         // Stars are added every time this is enabled, including on replays.
-        GameSettings.Instance.Data.StarAmount += e;
-        GameSettings.Instance.Data.BossStars += e;
+        GameSettings.Instance.Data.StarAmount += stars;
+        GameSettings.Instance.Data.BossStars += stars;
         // Saves right away so the reward and unlocks survive a quit.
         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
     }

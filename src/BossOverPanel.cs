@@ -7,12 +7,12 @@ using UnityEngine.UI;
 
 public class BossOverPanel : UIBase
 {
-    private float f;
+    private float progress;
 
     private bool SrollText = false;
     public GameObject High;
     public GameObject Progesss;
-    float h;
+    float best;
     public string SavedSettingsPath
     {
         get
@@ -42,55 +42,55 @@ public class BossOverPanel : UIBase
             case 0:
                 {
                     Progesss.transform.GetChild(0).gameObject.SetActive(true);
-                    f = time / 95;
-                    f = f * 100;
+                    progress = time / 95;
+                    progress = progress * 100;
                     // The best record is only replaced when beaten, and it is stored rounded by
                     // Scroll so that it matches what the counter animation stops at.
-                    if (f > GameSettings.Instance.Data.BossLevel1)
+                    if (progress > GameSettings.Instance.Data.BossLevel1)
                     {
                         GameSettings.Instance.Data.BossLevel1 = Scroll();
                         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
                     }
-                    h = GameSettings.Instance.Data.BossLevel1;
+                    best = GameSettings.Instance.Data.BossLevel1;
                 }
                 break;
             case 1:
                 {
                     Progesss.transform.GetChild(1).gameObject.SetActive(true);
-                    f = time / 125;
-                    f = f * 100;
-                    if (f > GameSettings.Instance.Data.BossLevel2)
+                    progress = time / 125;
+                    progress = progress * 100;
+                    if (progress > GameSettings.Instance.Data.BossLevel2)
                     {
                         GameSettings.Instance.Data.BossLevel2 = Scroll();
                         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
                     }
-                    h = GameSettings.Instance.Data.BossLevel2;
+                    best = GameSettings.Instance.Data.BossLevel2;
                 }
                 break;
             case 2:
                 {
                     Progesss.transform.GetChild(2).gameObject.SetActive(true);
-                    f = time / 130;
-                    f = f * 100;
-                    if (f > GameSettings.Instance.Data.BossLevel3)
+                    progress = time / 130;
+                    progress = progress * 100;
+                    if (progress > GameSettings.Instance.Data.BossLevel3)
                     {
                         GameSettings.Instance.Data.BossLevel3 = Scroll();
                         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
                     }
-                    h = GameSettings.Instance.Data.BossLevel3;
+                    best = GameSettings.Instance.Data.BossLevel3;
                 }
                 break;
             case 3:
                 {
                     Progesss.transform.GetChild(3).gameObject.SetActive(true);
-                    f = time / 130;
-                    f = f * 100;
-                    if (f > GameSettings.Instance.Data.BossLevel4)
+                    progress = time / 130;
+                    progress = progress * 100;
+                    if (progress > GameSettings.Instance.Data.BossLevel4)
                     {
                         GameSettings.Instance.Data.BossLevel4 = Scroll();
                         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
                     }
-                    h = GameSettings.Instance.Data.BossLevel4;
+                    best = GameSettings.Instance.Data.BossLevel4;
                 }
                 break;
             case 4:
@@ -100,20 +100,20 @@ public class BossOverPanel : UIBase
                     // reaching or passing 100.
                     if (time >= 130)
                     {
-                        f = 99;
+                        progress = 99;
                     }
                     else
                     {
-                        f = time / 130;
-                        f = f * 100;
+                        progress = time / 130;
+                        progress = progress * 100;
                     }
                     
-                    if (f > GameSettings.Instance.Data.BossLevel5)
+                    if (progress > GameSettings.Instance.Data.BossLevel5)
                     {
                         GameSettings.Instance.Data.BossLevel5 = Scroll();
                         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
                     }
-                    h = GameSettings.Instance.Data.BossLevel5;
+                    best = GameSettings.Instance.Data.BossLevel5;
                 }
                 break;
         }
@@ -123,14 +123,14 @@ public class BossOverPanel : UIBase
     }
 
     /// <summary>
-    /// Counts up in 0.4 steps to the first value above f, as the text animation does; for example,
-    /// f = 1.0 gives 1.2.
+    /// Counts up in 0.4 steps to the first value above progress, as the text animation does; for
+    /// example, progress = 1.0 gives 1.2.
     /// </summary>
     private float Scroll()
     {
         float tmp = 0;
-        // A negative f returns 0 without looping.
-        while(tmp <= f)
+        // A negative progress returns 0 without looping.
+        while(tmp <= progress)
         {
             tmp += 0.4f;
         }
@@ -138,7 +138,8 @@ public class BossOverPanel : UIBase
 
     }
     /// <summary>
-    /// Fills the bar and the number by 0.4 every 0.01 s until past f, then shows the best record h.
+    /// Fills the bar and the number by 0.4 every 0.01 s until past progress, then shows
+    /// the best record.
     /// </summary>
     IEnumerator TextSroll()
     {
@@ -147,7 +148,7 @@ public class BossOverPanel : UIBase
         float tmp = 0;
         while (SrollText)
         {
-            if (tmp <= f)
+            if (tmp <= progress)
             {
                 tmp += 0.4f;
                 transform.GetChild(6).GetComponent<Image>().fillAmount = tmp / 100;
@@ -158,7 +159,7 @@ public class BossOverPanel : UIBase
                 SrollText = false;
                 High.SetActive(true);
 
-                High.transform.GetChild(1).GetComponent<Text>().text = h.ToString("F1") + "%";
+                High.transform.GetChild(1).GetComponent<Text>().text = best.ToString("F1") + "%";
             }
 
             yield return new WaitForSeconds(0.01f);

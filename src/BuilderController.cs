@@ -605,8 +605,8 @@ public class BuilderController : MonoBehaviour {
                 MonoSingleton<GameManager>.Instance().BallList[i].GetComponent<Ball>().Bomb(0.5f);
         }
         MonoSingleton<GameManager>.Instance().BallList.Clear();
-        AttackPanel UI1 = Singleton<UIManager>.Instance.GetUI<AttackPanel>();
-        UI1.Appear();
+        AttackPanel attackPanel = Singleton<UIManager>.Instance.GetUI<AttackPanel>();
+        attackPanel.Appear();
         AttackTimer.Start();
     }
     public void OnDefence()
@@ -618,8 +618,8 @@ public class BuilderController : MonoBehaviour {
             MonoSingleton<GameManager>.Instance().BallList[i].GetComponent<Ball>().Bomb(0.5f);
         }
         MonoSingleton<GameManager>.Instance().BallList.Clear();
-        AttackPanel UI1 = Singleton<UIManager>.Instance.GetUI<AttackPanel>();
-        UI1.DisAppear();
+        AttackPanel attackPanel = Singleton<UIManager>.Instance.GetUI<AttackPanel>();
+        attackPanel.DisAppear();
 
         if (FatBallOJ != null)
         {

@@ -52,9 +52,9 @@ public class CircleController : MonoBehaviour {
                     MonoSingleton<AudioManager>.Instance().PlaySound(24, null);
 
                     ClockPanel UI = Singleton<UIManager>.Instance.GetUI<ClockPanel>();
-                    FreezePanel UI1 = Singleton<UIManager>.Instance.GetUI<FreezePanel>();
+                    FreezePanel freezePanel = Singleton<UIManager>.Instance.GetUI<FreezePanel>();
                     if (UI != null && UI.IsAppear) { UI.DisAppear(); }
-                    if (UI1 != null && UI1.IsAppear) { UI1.DisAppear(); }
+                    if (freezePanel != null && freezePanel.IsAppear) { freezePanel.DisAppear(); }
 
                     // Adds this round's seconds since level load to the stored total before the
                     // game-over handler runs.

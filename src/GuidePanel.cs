@@ -93,15 +93,15 @@ public class GuidePanel : MonoBehaviour {
     /// balls.
     /// </summary>
     private int index;
-    string str;
-    string s;
+    string line;
+    string typed;
 
     /// <summary>
     /// 开始教程
     /// </summary>
     void onGuideStart()
     {
-        str = Chat[index];
+        line = Chat[index];
         Talk.GetComponent<Animator>().SetTrigger("talk");
         PlayText();
     }
@@ -111,19 +111,19 @@ public class GuidePanel : MonoBehaviour {
     void PlayText()
     {
         // Types one character every 0.02 seconds, so a 50-character line takes about one second.
-        StartCoroutine(ShowText(str.Length));
+        StartCoroutine(ShowText(line.Length));
     }
     private IEnumerator ShowText(int strLength)
     {
         for (int i = 0; i < strLength; i++)
         {
             yield return new WaitForSeconds(0.02f);
-            s = s + str[i];
-            text.text = s;
+            typed = typed + line[i];
+            text.text = typed;
         }
         StopAllCoroutines();
         // Cleared so the next step types from an empty line.
-        s = string.Empty;
+        typed = string.Empty;
         // Actions that run once the line is fully shown. The button delay gives the player time to
         // watch the balls.
         switch (index)
@@ -224,7 +224,7 @@ public class GuidePanel : MonoBehaviour {
         {
             Bt.SetActive(false);
             text.text = string.Empty;
-            str = Chat[index];
+            line = Chat[index];
             switch (index)
             {
                 case 2:

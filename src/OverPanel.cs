@@ -137,49 +137,49 @@ public class OverPanel : UIBase
     {
         // Stars build up through the score tiers, starting from a base of 5. Example: score 600
         // gives 5+15+20+20+40 = 100.
-        int x=5;
+        int stars=5;
         if (MonoSingleton<GameManager>.Instance().Score >= 50)
         {
             emoji.GetComponent<Image>().sprite = emojisprite[0];
-            x += 15;
+            stars += 15;
         }
         if (MonoSingleton<GameManager>.Instance().Score >= 100)
         {
             Stars.transform.GetChild(0).gameObject.SetActive(true);
             emoji.GetComponent<Image>().sprite = emojisprite[0];
-            x += 20;
+            stars += 20;
         }
         if (MonoSingleton<GameManager>.Instance().Score >= 300)
         {
             Stars.transform.GetChild(1).gameObject.SetActive(true);
             emoji.GetComponent<Image>().sprite = emojisprite[1];
-            x += 20;
+            stars += 20;
         }
         if (MonoSingleton<GameManager>.Instance().Score >= 500)
         {
             Stars.transform.GetChild(2).gameObject.SetActive(true);
             emoji.GetComponent<Image>().sprite = emojisprite[2];
-            x += 40;
+            stars += 40;
         }
         if (MonoSingleton<GameManager>.Instance().Score >= 1000)
         {
             Stars.transform.GetChild(3).gameObject.SetActive(true);
             emoji.GetComponent<Image>().sprite = emojisprite[3];
-            x += 40;
+            stars += 40;
         }
         if (MonoSingleton<GameManager>.Instance().Score >= 1500)
         {
             Stars.transform.GetChild(4).gameObject.SetActive(true);
             emoji.GetComponent<Image>().sprite = emojisprite[4];
-            x += 60;
+            stars += 60;
         }
         // The award goes to both totals and is saved at once, so it is given again every time
         // Appear runs.
-        GameSettings.Instance.Data.StarAmount += x;
-        GameSettings.Instance.Data.ClassicStars += x;
+        GameSettings.Instance.Data.StarAmount += stars;
+        GameSettings.Instance.Data.ClassicStars += stars;
         GameObject.Find("StarPanel").GetComponentInChildren<Text>().text = GameSettings.Instance.Data.StarAmount.ToString();
-        // The "+x" label is found by child path 2/6 and breaks if the hierarchy changes.
-        transform.GetChild(2).GetChild(6).GetComponentInChildren<Text>().text = "+" + x;
+        // The "+" label is found by child path 2/6 and breaks if the hierarchy changes.
+        transform.GetChild(2).GetChild(6).GetComponentInChildren<Text>().text = "+" + stars;
         GameSettings.Instance.SaveToJSON(SavedSettingsPath);
     }
     //开启计分器
