@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13, 14 and 16: attack and laser, the boss phase, game over.</summary>
+/// <summary>Attack and laser, the boss phase, game over.</summary>
 public class AttackBossOverTests : ClassicGame
 {
     private void FillAllDefences()

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17 to 20: boss mode.</summary>
+/// <summary>Boss mode.</summary>
 public class BossTests : Game
 {
     private BossScene Scene;

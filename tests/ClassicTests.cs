@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9 to 16: the classic game.</summary>
+/// <summary>The classic game.</summary>
 public class ClassicTests : ClassicGame
 {
     [Fact]

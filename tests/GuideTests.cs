@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 8: the guide in the help scene.</summary>
+/// <summary>The guide in the help scene.</summary>
 public class GuideTests : Game
 {
     private static void RunUntil(Func<bool> done, float limit = 30f)

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 21: the small helpers and animation-event targets.</summary>
+/// <summary>The small helpers and animation-event targets.</summary>
 public class HelperTests : Game
 {
     [Fact]

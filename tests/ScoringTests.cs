@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 11: hits and scoring on triangles, defences and the circle.</summary>
+/// <summary>Hits and scoring on triangles, defences and the circle.</summary>
 public class ScoringTests : ClassicGame
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 11's special balls.</summary>
+/// <summary>The special balls.</summary>
 public class SpecialBallTests : ClassicGame
 {
     [Fact]

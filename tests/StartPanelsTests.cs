@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 4 to 7: the panels the start menu opens, and the stars shop.</summary>
+/// <summary>The panels the start menu opens, and the stars shop.</summary>
 public class StartPanelsTests : Game
 {
     private static void Stars(int amount)

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 3: the launch, the sound settings and the language.</summary>
+/// <summary>The launch, the sound settings and the language.</summary>
 public class StartSceneTests : Game
 {
     private static string[] ShownTexts(StartPanel start)
