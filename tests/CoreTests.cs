@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on that live in the classes the first commit lacked.</summary>
+/// <summary>The shared parts: timers, score, saved settings, language, panel lookup and the pool.</summary>
 public class CoreTests : Game
 {
     [Fact]
