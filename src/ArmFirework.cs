@@ -2,10 +2,6 @@ using UnityEngine;
 
     public class ArmFirework : MonoBehaviour
     {
-        public ArmFirework()
-        {
-        }
-
     /// <summary>
     /// Called by an animation event; hides the parent object.
     /// </summary>

@@ -3,10 +3,6 @@ using UnityEngine;
     public class ArmIK : MonoBehaviour
     {
         public GameObject Arm;
-    public ArmIK()
-        {
-        }
-
     /// <summary>
     /// Called by animation events; passes them on to the BossArm on Arm.
     /// </summary>

@@ -2,9 +2,6 @@ using UnityEngine;
 
     public class BossEnd : MonoBehaviour
     {
-        public BossEnd()
-        {
-        }
     /// <summary>
     /// Hides this panel before showing the HappyEnding screen.
     /// </summary>

@@ -3,10 +3,6 @@ using UnityEngine;
 
     public class NormalBall : BossModeBall
     {
-        public NormalBall()
-        {
-        }
-
     protected override void OnEnable()
     {
         base.OnEnable();

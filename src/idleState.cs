@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class idleState : FSMState
 {
-    public idleState()
-    {
-    }
-
     public override void Reason(GameObject player, GameObject npc)
     {
         
