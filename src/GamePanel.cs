@@ -8,10 +8,10 @@ using UnityEngine.Events;
 /// </summary>
 public class GamePanel : UIBase
 {
-    //背景@"
+    //背景
     public Image BG;
     public Image Header;
-    //combox特效显示@"
+    //combox特效显示
     public Sprite[] Board;
     public GameObject HitPanel;
     public GameObject FireUp;
@@ -19,33 +19,33 @@ public class GamePanel : UIBase
     public GameObject Level;
     public GameObject DarkTip;
     public GameObject BuilderController;
-    //攻击Panel显示@"
+    //攻击Panel显示
     public GameObject Fire_Ready;
     public GameObject Fire;
-    //攻击模式下的设备显示@"
+    //攻击模式下的设备显示
     public GameObject AttackMode;
-    //炸弹道具@"
+    //炸弹道具
     public GameObject LaserBt;
-    //防护罩道具@"
+    //防护罩道具
     public GameObject MainShield;
-    //发射器@"
+    //发射器
     public GameObject[] MainBody;
-    //皮肤@"
+    //皮肤
     public GameObject[] Skin;
-    //人物显示@"
+    //人物显示
     public GameObject[] Role;
-    //特效显示@"
+    //特效显示
     public GameObject[] Item;
-    //背景特效@"
+    //背景特效
     public GameObject BG_Partical;
     public GameObject BG_Partical_Boss;
-    //道具的个数@"
+    //道具的个数
     int LaserCount;
-    //皮肤的index@"
+    //皮肤的index
     int SkinIndex;
-    //子弹类型@"
+    //子弹类型
     public Bullet bullet;
-    //自动攻击相关@"
+    //自动攻击相关
     private Vector3 Center;
     public GameObject scoreText;
     private bool FireReady = false;
@@ -68,18 +68,18 @@ public class GamePanel : UIBase
         turret=MainBody[0].GetComponent<SpriteRenderer>().sprite;
         scoreText=GameObject.Find("Main_Score");
         Center=GameObject.Find("BG").transform.position;
-        //当前选择的人物显示@"
+        //当前选择的人物显示
         Role[GameSettings.Instance.SelectedId].SetActive(true);
         //当前选择的人物动画机获取
         animator = Role[GameSettings.Instance.SelectedId].GetComponentInChildren<Animator>();
         // Unscaled time keeps the selected character animating whatever Time.timeScale is set to.
         animator.updateMode = AnimatorUpdateMode.UnscaledTime;
         Timer = 0;
-        //Boss模式的设置@"
+        //Boss模式的设置
         BossTimer = new Timer(30f);
         BossTimer.OnEnd += OnSetBossModel;
         BossTimer.Start();
-        //道具界面显示"
+        //道具界面显示
         if (GameSettings.Instance.Data.Item0)
             LaserCount = 3;
         else
@@ -231,7 +231,7 @@ public class GamePanel : UIBase
 
     }
     #region 道具
-    //LaserBt点击事件@"
+    //LaserBt点击事件
     public void OnLaserBtClick()
     {
         // No check for zero here. The button is disabled after every use, and the "cd" trigger
@@ -246,7 +246,7 @@ public class GamePanel : UIBase
     }
     #endregion
     #region Attack_Section
-    //FireReady点击事件@"
+    //FireReady点击事件
     public void OnFireReadyClick()
     {
         // Only works while running. Starts a 20 s attack phase that pauses the game timer and
@@ -267,7 +267,7 @@ public class GamePanel : UIBase
             // Any boss countdown restarts at 25 s. OnFireFinsh starts it again when the attack
             // ends.
             BossTimer.Reset(25);
-            //隐藏自动攻击设置@"
+            //隐藏自动攻击设置
             for (i = 4; i < 12; i++)
             {
                 if (i < 8)
@@ -279,14 +279,14 @@ public class GamePanel : UIBase
                 }
                 MainBody[i].SetActive(false);
             }
-            //显示攻击设置@"
+            //显示攻击设置
             i = 0;
             for (; i < 4; i++)
             {
                 MainBody[i].SetActive(true);
                 MainBody[i].GetComponent<Animator>().SetTrigger("start");
             }
-            //守护罩@"
+            //守护罩
             MainShield.SetActive(true);
             //Fire特效
             GameObject fire= Instantiate(FireUp);
@@ -305,7 +305,7 @@ public class GamePanel : UIBase
         }
 
     }
-    //开炮点击事件@"
+    //开炮点击事件
     public void OnFireClick()
     {
         // Each press fires one bullet from each of the four turrets. The bullets are tracked in
@@ -322,7 +322,7 @@ public class GamePanel : UIBase
             Fire.GetComponent<Button>().interactable = false;
         }
     }
-    //结束攻击设置@"
+    //结束攻击设置
     public void OnFireFinsh()
     {
         MonoSingleton<AudioManager>.Instance().PlayMusic(1,true);
@@ -330,13 +330,13 @@ public class GamePanel : UIBase
         MonoSingleton<GameManager>.Instance().timer.Continue();
         BossTimer.Start();
         BuilderController.SendMessage("OnDefence");
-        //销毁子弹@"
+        //销毁子弹
         for (int i= MonoSingleton<GameManager>.Instance().BulletList.Count-1; i >=0; i--)
         {
             MonoSingleton<GameManager>.Instance().BulletList[i].Recycle();
         }
         MonoSingleton<GameManager>.Instance().BulletList.Clear();        
-        //重置攻击设置@"
+        //重置攻击设置
         for (int i = 4; i < 12; i++)
         {           
                MainBody[i].SetActive(true);            
@@ -346,7 +346,7 @@ public class GamePanel : UIBase
             MainBody[i].GetComponent<SpriteRenderer>().sprite = turret;           
             MainBody[i].SetActive(false);
         }
-        //关闭守护罩@"
+        //关闭守护罩
         if (!GameSettings.Instance.Data.Item1)
         {
           MainShield.SetActive(false);
@@ -426,7 +426,7 @@ public class GamePanel : UIBase
     }
     #endregion
     #region Combox
-    //comb Combox显示@"
+    //comb Combox显示
     public void ComboX()
     {
         //combo
@@ -482,7 +482,7 @@ public class GamePanel : UIBase
     private void OnDoubleSocre()
     {
         DoublePanel dubPanle = Singleton<UIManager>.Instance.GetUI<DoublePanel>();
-        //判断当前的面板是否已经显示@"
+        //判断当前的面板是否已经显示
         if (dubPanle.isActiveAndEnabled)
         {
             dubPanle.Bar.fillAmount = 1;
